@@ -1,0 +1,12 @@
+using System;
+
+namespace TelsaLor.Client.BusinessLayer.Exceptions
+{
+    [Serializable]
+    public abstract class BaseBusinessException : Exception
+    {
+        protected BaseBusinessException() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace TelsaLor.Client.DataLayer.Enum
+{
+    public enum BudgetChildTypeEnum
+    {
+        NotDefined,
+        Family,
+        CompArticle
+    }
+}

@@ -1,0 +1,11 @@
+namespace TelsaLor.Client.DataLayer.Enum
+{
+    public enum CadObjectTypeEnum
+    {
+        Line,
+        Polyline,
+        BlockReference,
+        Arc,
+        Text
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelsaLor.Client.DataLayer.Enum
+{
+    public enum LanguageEnum
+    {
+        PTPT,
+        ENGB,
+        ESES,
+        FRFR
+    }
+}

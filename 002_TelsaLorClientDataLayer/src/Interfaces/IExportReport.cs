@@ -1,0 +1,7 @@
+namespace TelsaLor.Client.DataLayer.Interfaces
+{
+    public interface IExportReport
+    {
+        string[] BindingArray();
+    }
+}

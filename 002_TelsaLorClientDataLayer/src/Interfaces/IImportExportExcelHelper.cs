@@ -1,0 +1,9 @@
+namespace TelsaLor.Client.DataLayer.Interfaces
+{
+    public interface IImportExportExcelHelper
+    {
+        object[] ExportToExcellRow();
+
+        string GetPrimaryKey();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace TelsaLor.Client.DataLayer.Interfaces
+{
+    public interface IParentList : IChild
+    {
+        IEnumerable<IChild> Childs { get; }
+    }
+}

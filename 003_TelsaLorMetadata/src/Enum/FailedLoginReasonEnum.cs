@@ -1,0 +1,12 @@
+using System;
+
+namespace TelsaLor.Metadata.Enum
+{
+	public enum FailedLoginReasonEnum
+	{
+		CustomMessage,
+		InvalidLogin,
+		ForcedUpdate,
+		GenericException
+	}
+}

@@ -1,0 +1,7 @@
+namespace TelsaLor.Metadata.Enums
+{
+	public enum GrantTypeEnum
+	{
+		Password
+	}
+}

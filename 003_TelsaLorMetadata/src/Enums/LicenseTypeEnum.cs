@@ -1,0 +1,11 @@
+namespace TelsaLor.Metadata.Enums
+{
+	public enum LicenseTypeEnum
+	{
+		None,
+		Demo,
+		Expired,
+		Subscription,
+		Pro
+	}
+}

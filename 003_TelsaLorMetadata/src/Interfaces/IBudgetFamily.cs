@@ -1,0 +1,7 @@
+namespace TelsaLor.Metadata.Interfaces
+{
+    public interface IBudgetFamily : IConfig, IAutoNumber
+    {
+        int BudgetFamilyId { get; set; }
+    }
+}

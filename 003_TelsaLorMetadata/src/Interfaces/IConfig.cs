@@ -1,0 +1,7 @@
+namespace TelsaLor.Metadata.Interfaces
+{
+    public interface IConfig
+    {
+        string Name { get; set; }
+    }
+}
