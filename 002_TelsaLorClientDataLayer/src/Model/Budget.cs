@@ -109,7 +109,7 @@ namespace TelsaLor.Client.DataLayer.Model
         /// With a non-null parent, parent.AddChild then links it into the tree and adds its total,
         /// which climbs up to BudgetTotal. With a null parent no total is added here.
         /// </summary>
-        public void AddChild(object child, BudgetFamily parent)
+        public void AddChild(object child, BudgetFamily parent = null)
         {
             if(child is BudgetCompArticle)
             {

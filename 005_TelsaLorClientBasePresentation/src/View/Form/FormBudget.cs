@@ -522,12 +522,12 @@ namespace TelsaLor.Client.BasePresentation.View.Form
 
                     switch (fNode.BudgetChildType)
                     {
-                        case BudgetChildTypeEnum.Empty:
+                        case BudgetChildTypeEnum.NotDefined:
                         {
                             this.tsbAdArticle.Enabled = false;
                             break;
                         }
-                        case BudgetChildTypeEnum.Families:
+                        case BudgetChildTypeEnum.Family:
                         {
                             this.tsbAdArticle.Enabled = true;
                             break;

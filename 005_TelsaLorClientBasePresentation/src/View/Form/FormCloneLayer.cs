@@ -153,16 +153,16 @@ namespace TelsaLor.Client.BasePresentation.View.Form
                 var cadObject = e.Node.Tag as ConfigObject;
                 switch (cadObject.Type.GetValueOrDefault())
                 {
-                    case CadObjectTypeEnum.CadObjectTypeLine:
+                    case CadObjectTypeEnum.Line:
                         e.NodeImageIndex = 1;
                         break;
-                    case CadObjectTypeEnum.CadObjectTypePolyline:
+                    case CadObjectTypeEnum.Polyline:
                         e.NodeImageIndex = 2;
                         break;
-                    case CadObjectTypeEnum.CadObjectTypeInsert:
+                    case CadObjectTypeEnum.BlockReference:
                         e.NodeImageIndex = 3;
                         break;
-                    case CadObjectTypeEnum.CadObjectTypeArc:
+                    case CadObjectTypeEnum.Arc:
                         e.NodeImageIndex = 4;
                         break;
                     default:

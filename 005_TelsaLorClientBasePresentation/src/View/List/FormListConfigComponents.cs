@@ -579,9 +579,9 @@ namespace TelsaLor.Client.BasePresentation.View.List
                 cbAdvanced1.Enabled = true;
                 switch (cbType.SelectedItem as CadObjectTypeEnum?)
                 {
-                    case CadObjectTypeEnum.Punctual:
-                    case CadObjectTypeEnum.Linear:
-                    case CadObjectTypeEnum.Poligonal:
+                    case CadObjectTypeEnum.Arc:
+                    case CadObjectTypeEnum.Line:
+                    case CadObjectTypeEnum.Polyline:
                         tbAttribute1.Enabled = false;
                         cbAttribute1.Enabled = false;
                         tbAttribute2.Enabled = false;
@@ -592,7 +592,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
                         lContents.Font = new Font("Tahoma", 8.25F, FontStyle.Regular);
                         break;
 
-                    case CadObjectTypeEnum.Block:
+                    case CadObjectTypeEnum.BlockReference:
                         tbAttribute1.Enabled = true;
                         cbAttribute1.Enabled = true;
                         tbAttribute2.Enabled = true;
@@ -1018,19 +1018,19 @@ namespace TelsaLor.Client.BasePresentation.View.List
             {
                 switch (ob.Type.GetValueOrDefault())
                 {
-                    case CadObjectTypeEnum.Linear:
+                    case CadObjectTypeEnum.Line:
                         e.NodeImageIndex = 1;
                         break;
 
-                    case CadObjectTypeEnum.Poligonal:
+                    case CadObjectTypeEnum.Polyline:
                         e.NodeImageIndex = 2;
                         break;
 
-                    case CadObjectTypeEnum.Block:
+                    case CadObjectTypeEnum.BlockReference:
                         e.NodeImageIndex = 3;
                         break;
 
-                    case CadObjectTypeEnum.Punctual:
+                    case CadObjectTypeEnum.Arc:
                         e.NodeImageIndex = 4;
                         break;
 
@@ -1231,9 +1231,9 @@ namespace TelsaLor.Client.BasePresentation.View.List
                     BeginLoad();
                     switch (temp.Type)
                     {
-                        case CadObjectTypeEnum.Linear:
-                        case CadObjectTypeEnum.Poligonal:
-                        case CadObjectTypeEnum.Punctual:
+                        case CadObjectTypeEnum.Line:
+                        case CadObjectTypeEnum.Polyline:
+                        case CadObjectTypeEnum.Arc:
                             lResultsFound.Text = a.Result.ToString(NumbersFormExtension.GetFormat());
                             break;
 

@@ -1,0 +1,6 @@
+namespace TelsaLor.Metadata.Interfaces.Authentication
+{
+    public interface IAuthenticationResponse
+    {
+    }
+}
