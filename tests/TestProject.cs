@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using TelsaLor.Client.DataLayer.Context;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TelsaLor.Tests
+{
+    /// <summary>
+    /// Project files in a folder of their own; the project database of each lives on the test server.
+    /// </summary>
+    internal static class TestProject
+    {
+        public static string NewPath(string name = "drawing")
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "telsalor-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, name + ".telsalor");
+        }
+
+        public static async Task<string> OpenNewAsync()
+        {
+            var file = NewPath();
+            await OpenAsync(file);
+            return file;
+        }
+
+        public static async Task OpenAsync(string file)
+        {
+            BdlContext.ChangeSQLCEFile(file);
+            await BdlContext.CreateUpdateDatabaseAsync();
+        }
+    }
+}
