@@ -1,6 +1,5 @@
 using TelsaLor.Client.DataLayer.Context;
 using TelsaLor.Client.DataLayer.Model;
-using TelsaLor.Client.DataLayer.Repository;
 using TelsaLor.Metadata.Helpers;
 using Newtonsoft.Json.Serialization;
 using System;

@@ -9,7 +9,6 @@ namespace TelsaLor.Client.BusinessLayer.Business
 	using TelsaLor.Client.BusinessLayer.Model;
 	using TelsaLor.Client.BusinessLayer.Properties;
 	using TelsaLor.Client.DataLayer.Context;
-	using TelsaLor.Client.DataLayer.Infrastructure;
 	using TelsaLor.Client.DataLayer.Model;
 	using OpenXMLExcel.SLExcelUtility;
 	using OpenXMLExcel.SLExcelUtility.Extension;

@@ -242,8 +242,7 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         /// <summary>
         ///   Procura uma string localizada semelhante a There are some articles that cannot be removed, because there are objects wich use them. Please, remove these objects first!
         ///
-        ///Invalid articles: {1}
-        ///TelsaLor objects: {0}.
+        ///Invalid articles: {0}.
         /// </summary>
         public static string NotPossibleToRemoveArticles {
             get {

@@ -11,7 +11,6 @@ using DevExpress.XtraEditors.Repository;
 using TelsaLor.Client.DataLayer.Model;
 using System.Threading.Tasks;
 using TelsaLor.Client.BasePresentation.Constants;
-using TelsaLor.Client.DataLayer.Repository;
 using TelsaLor.Client.BasePresentation.Extensions;
 using TelsaLor.Client.BasePresentation.Controls;
 using TelsaLor.Client.BasePresentation.Enum;

@@ -10,7 +10,6 @@ using TelsaLor.Client.BusinessLayer.Business;
 using TelsaLor.Client.DataLayer.Model;
 using System.Threading.Tasks;
 using TelsaLor.Client.BasePresentation.Constants;
-using TelsaLor.Client.DataLayer.Repository;
 using TelsaLor.Client.BasePresentation.Extensions;
 using TelsaLor.Client.BasePresentation.Controls;
 using TelsaLor.Client.BasePresentation.Enum;
