@@ -1,6 +1,9 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Threading.Tasks;
+using TelsaLor.Client.BusinessLayer.Service;
+using TelsaLor.Client.CAD;
 using TelsaLor.Client.DataLayer.Context;
 using Xunit;
 
@@ -25,6 +28,14 @@ namespace TelsaLor.Tests
             var file = NewPath();
             await OpenAsync(file);
             return file;
+        }
+
+        /// <summary>
+        /// Initializes the business layer as the program does, with its CAD service.
+        /// </summary>
+        public static void InitializeService()
+        {
+            ServiceBusiness.Initialization(ConfigurationManager.AppSettings["InstrumentationKey"], new CadService());
         }
 
         public static async Task OpenAsync(string file)

@@ -1,8 +1,9 @@
 /*
  * Stand-in for the program's sign-in and licence server and for the telemetry service that
  * receives its exception reports, neither of which can be reached here. It listens on the address
- * given as its argument (http://127.0.0.1:5080/ by default), answers the program's hello,
- * refuses every sign-in, and appends each telemetry batch it receives to telemetry.log beside it.
+ * given as its first argument (http://127.0.0.1:5080/ by default), answers the program's hello,
+ * refuses every sign-in, and appends each telemetry batch it receives to the file given as its
+ * second argument (telemetry.log beside it by default).
  */
 using System;
 using System.IO;
@@ -19,7 +20,7 @@ namespace SignInServer
             var listener = new HttpListener();
             listener.Prefixes.Add(args.Length > 0 ? args[0] : "http://127.0.0.1:5080/");
             listener.Start();
-            var log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "telemetry.log");
+            var log = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "telemetry.log");
             while (true)
             {
                 var context = listener.GetContext();

@@ -28,6 +28,13 @@ namespace WW.Cad.Model
             return _layersByName.TryGetValue(name ?? "0", out layer) ? layer : null;
         }
 
+        // Adds a TEXT to model space, on the layer (made when missing), with an absolute ACI colour.
+        public void AddText(string layerName, string text, Point3D position, double height, short colorIndex)
+        {
+            var layer = GetOrAddLayer(layerName);
+            Entities.Add(new DxfText { Text = text, Position = position, Height = height, Layer = layer, RawColor = colorIndex, ColorIndex = colorIndex, LineType = layer.LineType });
+        }
+
         internal DxfLayer GetOrAddLayer(string name)
         {
             var layer = GetLayer(name);
