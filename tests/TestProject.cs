@@ -35,11 +35,22 @@ namespace TelsaLor.Tests
         /// </summary>
         public static void InitializeService()
         {
+            _serviceInitialized = true;
             ServiceBusiness.Initialization(ConfigurationManager.AppSettings["InstrumentationKey"], new CadService());
         }
 
+        private static bool _serviceInitialized;
+
+        /// <summary>
+        /// Opens the project the program's way once the service is initialized.
+        /// </summary>
         public static async Task OpenAsync(string file)
         {
+            if (_serviceInitialized)
+            {
+                await ServiceBusiness.OpenFile(file);
+                return;
+            }
             BdlContext.ChangeSQLCEFile(file);
             await BdlContext.CreateUpdateDatabaseAsync();
         }

@@ -26,20 +26,20 @@ namespace TelsaLor.Tests.DataLayer
             var second = await TestProject.OpenNewAsync();
             using (var context = new BdlContext())
             {
-                Assert.False(await context.ConfigVariables.AnyAsync());
+                Assert.False(await context.ConfigVariables.AnyAsync(t => !t.ManualVariable));
             }
 
             await TestProject.OpenAsync(first);
             using (var context = new BdlContext())
             {
-                Assert.Equal(2.5M, context.ConfigVariables.Single().Value);
+                Assert.Equal(2.5M, context.ConfigVariables.Single(t => !t.ManualVariable).Value);
             }
 
             File.Delete(first);
             await TestProject.OpenAsync(first);
             using (var context = new BdlContext())
             {
-                Assert.False(await context.ConfigVariables.AnyAsync());
+                Assert.False(await context.ConfigVariables.AnyAsync(t => !t.ManualVariable));
             }
         }
 

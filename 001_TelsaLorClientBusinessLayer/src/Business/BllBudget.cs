@@ -14,14 +14,17 @@ namespace TelsaLor.Client.BusinessLayer.Business
 	{
 		public const int MAX_DEPTH_BUDGET = 5;
 		#region Methods
-		private static IQueryable<Budget> ApplyMaxChild(IQueryable<Budget> bud)
+		// Reads the budget's families and articles, which the context links into its tree. (The
+		// nested Include of the tree is SQL that the MySQL provider of the SQL CE stand-in gets wrong.)
+		private static async Task<Budget> LoadChilds(BdlContext context, Budget budget)
 		{
-			var final = bud.Include("BudgetFamilies.ChildsBudgetCompArticle");
-			for (int i = 1; i < MAX_DEPTH_BUDGET; i++)
+			if (budget != null)
 			{
-				final = final.Include("BudgetFamilies" + StringHelper.Repeat(".ChildsBudgetFamily", i) + ".ChildsBudgetCompArticle");
+				var id = budget.BudgetId;
+				await context.BudgetFamilies.Where(t => t.BudgetId == id).LoadAsync();
+				await context.BudgetCompArticles.Where(t => t.BudgetId == id).LoadAsync();
 			}
-			return final;
+			return budget;
 		}
 		private static void MarkChilds(Budget bud, BdlContext context, bool forceNew = true)
 		{
@@ -115,14 +118,14 @@ namespace TelsaLor.Client.BusinessLayer.Business
         {
             using (var context = new BdlContext())
             {
-				return await ApplyMaxChild(context.Budgets).FirstOrDefaultAsync(bud => bud.BudgetId == budgetguid);
+				return await LoadChilds(context, await context.Budgets.FirstOrDefaultAsync(bud => bud.BudgetId == budgetguid));
             }
         }
 		public static async Task<Budget> GetLastAsync()
         {
             using (var context = new BdlContext())
             {
-				var lastBudget = await ApplyMaxChild(context.Budgets).OrderByDescending(t => t.CreateDate).FirstOrDefaultAsync();
+				var lastBudget = await LoadChilds(context, await context.Budgets.OrderByDescending(t => t.CreateDate).FirstOrDefaultAsync());
 				if (lastBudget == null) lastBudget = await CreateNewBudgetAsync();
 				return lastBudget;
 			}

@@ -22,7 +22,7 @@ namespace TelsaLor.Client.BusinessLayer.BusinessConfiguration
             using (var db = new ConfigurationContext())
             {
                 db.Entry(windowPosition).State = GetWindowPosition(windowPosition.Email, windowPosition.WindowCode) == null ? EntityState.Added : EntityState.Modified;
-                await db.SaveChangesAsync();
+                await db.SaveChangesAsync().ConfigureAwait(false);
             }
 
         }

@@ -201,6 +201,13 @@ namespace TelsaLor.Client.BasePresentation.View
             _closeOnSelection = closeOnSelection;
         }
 
+        /// <summary>
+        /// Shows the given object as selected in a window opened as a temporary dialog.
+        /// </summary>
+        protected virtual void SetSelectedObjectTmp(object selectedObject)
+        {
+        }
+
         public virtual void ShowAsTempDialog(SearchBoxInline returnSearchBoxInline, bool insideContainer = false, object selectedObject = null)
         {
             _isTemp = true;

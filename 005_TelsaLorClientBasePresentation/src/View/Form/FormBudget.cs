@@ -8,7 +8,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
     using TelsaLor.Client.BasePresentation.Model;
     using TelsaLor.Client.BasePresentation.Models;
     using TelsaLor.Client.BasePresentation.Properties;
-    using TelsaLor.Client.BasePresentation.Resources.Reports;
+    using TelsaLor.Client.BasePresentation.Reports;
     using TelsaLor.Client.BasePresentation.ViewDialog;
     using TelsaLor.Client.BusinessLayer.Business;
     using TelsaLor.Client.BusinessLayer.Model;
@@ -493,7 +493,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
         private void RefreshToolBar()
         {
             var licenseType = SessionUser.LicenseType;
-            if (licenseType != LicenseTypeEnum.Professional && licenseType != LicenseTypeEnum.Enterprise)
+            if (licenseType != LicenseTypeEnum.Pro && licenseType != LicenseTypeEnum.Subscription)
             {
                 int articleCount = 0;
                 this.tvListBudget.NodesIterator.DoOperation(delegate (TreeListNode n){
@@ -524,12 +524,12 @@ namespace TelsaLor.Client.BasePresentation.View.Form
                     {
                         case BudgetChildTypeEnum.NotDefined:
                         {
-                            this.tsbAdArticle.Enabled = false;
+                            this.tsbAdArticle.Enabled = true;
                             break;
                         }
                         case BudgetChildTypeEnum.Family:
                         {
-                            this.tsbAdArticle.Enabled = true;
+                            this.tsbAdArticle.Enabled = false;
                             break;
                         }
                         default:

@@ -1,5 +1,4 @@
 using TelsaLor.Client.BasePresentation.Properties;
-using TelsaLor.Client.BasePresentation.View.Interface;
 using TelsaLor.Client.BasePresentation.Interfaces.List;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using TelsaLor.Client.BusinessLayer.Business;
 using DevExpress.XtraEditors.Repository;
 using TelsaLor.Client.DataLayer.Model;
 using System.Threading.Tasks;
-using TelsaLor.Client.BasePresentation.Constants;
 using TelsaLor.Client.BasePresentation.Extensions;
 using TelsaLor.Client.BasePresentation.Controls;
 using TelsaLor.Client.BasePresentation.Enum;

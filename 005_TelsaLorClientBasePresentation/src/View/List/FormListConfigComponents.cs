@@ -260,7 +260,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
         {
             int intKey;
             if (key != null && int.TryParse(key.ToString(), out intKey))
-                await LoadFromKey(intKey);
+                return await LoadFromKey(intKey);
             return null;
         }
 
