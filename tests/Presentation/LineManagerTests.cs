@@ -46,7 +46,6 @@ namespace TelsaLor.Tests.Presentation
             UiThread.Run(async () =>
             {
                 var form = await OpenAsync();
-                var grid = Grid(form);
                 await RefuseAsync(form, "colName", "SHORT", new InvalidLineNameException().Message);
                 await RefuseAsync(form, "colName", "DASH$LINE", new InvalidLineNameCharactersException().Message);
                 await RefuseAsync(form, "colDescription", "Dsh", new InvalidLineDescriptionException().Message);
