@@ -211,17 +211,23 @@ namespace TelsaLor.Client.BasePresentation.View.List
             ob.Color = (cbColor.SelectedItem as ImageComboBoxItem)?.Value.ToString();
             ob.LineType = cbLineType.SelectedItem as string;
             ob.BlockName = cbBlockName.SelectedItem as string;
-            ob.Contents = tbContents.Text?.Trim();
+            ob.Contents = NullIfEmpty(tbContents.Text);
             ob.Attribute1Name = GetIfNotDefault((cbAttribute1.SelectedItem as string)?.Trim(), Resources.Attributes);
-            ob.Attribute1 = tbAttribute1.Text?.Trim();
+            ob.Attribute1 = NullIfEmpty(tbAttribute1.Text);
             ob.Attribute2Name = GetIfNotDefault((cbAttribute2.SelectedItem as string)?.Trim(), Resources.Attributes);
-            ob.Attribute2 = tbAttribute2.Text?.Trim();
+            ob.Attribute2 = NullIfEmpty(tbAttribute2.Text);
             ob.Advanced1Name = GetIfNotDefault((cbAdvanced1.SelectedItem as string)?.Trim(), Resources.Properties);
-            ob.Advanced1 = tbAdvanced1.Text?.Trim();
+            ob.Advanced1 = NullIfEmpty(tbAdvanced1.Text);
             ob.ConfigObjectArticles = gcConfig.DataSource as RemovableBindingList<ConfigObjectArticle>;
 
             if (isAsync)
                 gcConfig.DataSource = null;
+        }
+
+        // An empty filter is stored as none, as the drawing gives it for a picked object (BllConfigObject.GetObjectId).
+        private static string NullIfEmpty(string text)
+        {
+            return string.IsNullOrWhiteSpace(text) ? null : text.Trim();
         }
 
         private string GetIfNotDefault(string selectedText, string defaultValue)
@@ -424,7 +430,9 @@ namespace TelsaLor.Client.BasePresentation.View.List
                         }, null, null, this, false);
                 }
             }
-            if (tlLayers.FocusedNode != null)
+            if (tlLayers.FocusedNode == null)
+                tlLayers.FocusedNode = node;
+            else
             {
                 if (tlLayers.FocusedNode.Level == 0)
                 {
@@ -868,7 +876,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
                 this.ShowAndLoadFromKey((int)id);
             else
             {
-                if (DataSource.IsClone)
+                if (DataSource?.IsClone == true)
                 {
                     DataSource.LayerName = e.SelectedObject.LayerName;
                     DataSource.LineType = e.SelectedObject.LineType;
@@ -1079,7 +1087,8 @@ namespace TelsaLor.Client.BasePresentation.View.List
         private void tbGeneric_EnabledChanged(object sender, EventArgs e)
         {
             var textBox = sender as Control;
-            if (!textBox.Enabled)
+            // Only when the field itself is disabled, not the whole window (a modal message box under Mono).
+            if (!textBox.Enabled && textBox.Parent?.Enabled != false)
             {
                 textBox.Text = string.Empty;
                 if (textBox == cbAdvanced1 || textBox == cbAttribute1 || textBox == cbAttribute2)
