@@ -87,7 +87,7 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a There are some duplicated configurations. Please, enter with different configurations..
+        ///   Procura uma string localizada semelhante a There is already a configuration with the same filters: {0}. Please, enter with different configurations..
         /// </summary>
         public static string DuplicatedConfigurationException {
             get {
@@ -96,7 +96,7 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a There is a variable with the same name. Please, enter with different names..
+        ///   Procura uma string localizada semelhante a There is a configuration with the same name in the layer: {0}. Please, enter with different names..
         /// </summary>
         public static string DuplicatedNameConfigurationException {
             get {
@@ -105,7 +105,7 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a There is some duplicated configuration in the selection. Please, choose objects with different configurations..
+        ///   Procura uma string localizada semelhante a There is some duplicated configuration in the selection: {0}. Please, choose objects with different configurations..
         /// </summary>
         public static string DuplicatedsConfigurationException {
             get {
@@ -159,7 +159,7 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a At least one configuration is invalid. All the configurations must be passing..
+        ///   Procura uma string localizada semelhante a At least one configuration is invalid. The {0} "{1}" must be "{2}", as in the configuration {3}..
         /// </summary>
         public static string InvalidConfigurationException {
             get {
@@ -213,7 +213,7 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a Invalid article code..
+        ///   Procura uma string localizada semelhante a Invalid article code in the configuration {0}..
         /// </summary>
         public static string LayerCopyInvalidArticleCode {
             get {
@@ -222,7 +222,7 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a Invalid chapter number..
+        ///   Procura uma string localizada semelhante a Invalid chapter number {0} in the configuration {1}..
         /// </summary>
         public static string LayerCopyInvalidChapterNumber {
             get {
@@ -240,9 +240,9 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a There are some articles that cannot be removed, because there are objects wich use them. Please, remove these objects first!
+        ///   Procura uma string localizada semelhante a There are some families that cannot be removed, because there are articles which use them. Please, remove these articles first!
         ///
-        ///Invalid articles: {0}.
+        ///Articles: {0}.
         /// </summary>
         public static string NotPossibleToRemoveArticles {
             get {
@@ -251,7 +251,9 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a There are some families that cannot be removed, because there are child families..
+        ///   Procura uma string localizada semelhante a There are some families that cannot be removed, because there are child families. Please, remove these families first!
+        ///
+        ///Child families: {0}.
         /// </summary>
         public static string NotPossibleToRemoveChilds {
             get {
@@ -260,7 +262,7 @@ namespace TelsaLor.Client.BusinessLayer.Properties {
         }
         
         /// <summary>
-        ///   Procura uma string localizada semelhante a There are some configurations that cannot be removed, because there are objects wich use them. Please, remove these objects first!
+        ///   Procura uma string localizada semelhante a There are some configurations that cannot be removed, because there are objects which use them. Please, remove these objects first!
         ///
         ///Invalid objects: {0}.
         /// </summary>

@@ -6,11 +6,13 @@ namespace TelsaLor.Client.BasePresentation.Extensions
     public static class ControlExtensions
     {
         /// <summary>
-        /// The control's top-left corner on the screen.
+        /// The control's top-left corner inside its top container.
         /// </summary>
         public static Point AbsoluteLocation(this Control control)
         {
-            return control.Parent?.PointToScreen(control.Location) ?? control.Location;
+            var container = control;
+            for (; container.Parent != null; container = container.Parent) ;
+            return container.PointToClient(control.Parent?.PointToScreen(control.Location) ?? control.Location);
         }
     }
 }

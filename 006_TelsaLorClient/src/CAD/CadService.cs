@@ -180,6 +180,9 @@ namespace TelsaLor.Client.CAD
                 window.MdiParent = main;
             }
             window.Show();
+            // Under Mono a hidden MDI child shown again comes first among its siblings but stays
+            // under them on the screen, so that BringToFront alone leaves it there.
+            window.SendToBack();
             window.BringToFront();
         }
 

@@ -56,8 +56,6 @@ namespace TelsaLor.Client.View
                 new ToolStripSeparator(),
                 ListItem(Resources.Articles, ListWindowsEnum.CompArticles),
                 ListItem(Resources.Families, ListWindowsEnum.CompArticleFamilies),
-                ListItem("Parent families", ListWindowsEnum.CompArticleParentFamilies),
-                ListItem(Resources.SubFamilies, ListWindowsEnum.CompArticleSubFamilies),
                 ListItem(Resources.Structure, ListWindowsEnum.ConfigChapters),
                 ListItem(Resources.Variables, ListWindowsEnum.ConfigVariables),
                 new ToolStripSeparator(),

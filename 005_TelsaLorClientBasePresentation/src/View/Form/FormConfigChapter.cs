@@ -178,22 +178,6 @@ namespace TelsaLor.Client.BasePresentation.View.Form
 
         #region Designer
 
-        /// <summary>
-        /// Puts a field on a row of the panel: its label, then its editor, which is stretched
-        /// when no width is given (the space on the right keeps room for the error icon).
-        /// </summary>
-        private static void AddRow(Panel panel, int row, Label label, Control editor, int width = 0)
-        {
-            label.AutoSize = true;
-            label.Location = new Point(12, 15 + row * 28);
-            editor.Location = new Point(100, 12 + row * 28);
-            editor.Width = width > 0 ? width : panel.Width - 132;
-            editor.Anchor = width > 0 ? AnchorStyles.Top | AnchorStyles.Left : AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            editor.TabIndex = row;
-            panel.Controls.Add(label);
-            panel.Controls.Add(editor);
-        }
-
         private void InitializeComponent()
         {
             lblNumber = new Label { Name = "lblNumber", Text = "Number" };
