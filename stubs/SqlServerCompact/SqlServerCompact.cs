@@ -36,6 +36,7 @@ namespace SqlServerCompact
             // MariaDB reports 5.5.5; "5.7" keeps the fractions of a second in datetime columns.
             SetManifestTokenResolver(new ManifestTokenResolver());
             AddInterceptor(new IdentityInsertInterceptor());
+            AddInterceptor(new StrictModeInterceptor());
         }
 
         private class ManifestTokenResolver : IManifestTokenResolver
@@ -87,6 +88,19 @@ namespace SqlServerCompact
             {
                 command.CommandText = "DO 0";
             }
+        }
+    }
+
+    /// <summary>
+    /// The MySQL provider puts the session in mode ANSI before an insert with a generated key, and
+    /// a pooled session keeps it: a value out of its column's range would then be cut to fit,
+    /// where SQL Server Compact refuses it. The session stays strict, as the server sets it.
+    /// </summary>
+    internal class StrictModeInterceptor : DbCommandInterceptor
+    {
+        public override void ReaderExecuting(DbCommand command, DbCommandInterceptionContext<DbDataReader> interceptionContext)
+        {
+            command.CommandText = command.CommandText.Replace("SET SESSION sql_mode='ANSI';", "SET SESSION sql_mode='ANSI,STRICT_TRANS_TABLES';");
         }
     }
 }

@@ -1,9 +1,21 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList;
+using TelsaLor.Client.BasePresentation.Enum;
+using TelsaLor.Client.BasePresentation.Model;
+using TelsaLor.Client.BasePresentation.View.Form;
 using TelsaLor.Client.BusinessLayer.Business;
+using TelsaLor.Client.BusinessLayer.Enum;
 using TelsaLor.Client.BusinessLayer.Exceptions;
+using TelsaLor.Client.BusinessLayer.ModelCAD;
+using TelsaLor.Client.BusinessLayer.Service;
 using TelsaLor.Client.DataLayer.Enum;
 using TelsaLor.Client.DataLayer.Model;
+using TelsaLor.Tests.Presentation;
 using Xunit;
 
 namespace TelsaLor.Tests.BusinessLayer
@@ -64,6 +76,48 @@ namespace TelsaLor.Tests.BusinessLayer
             await Sockets("Catalogue only", withChapter: false);
             await Assert.ThrowsAsync<LayerCopyInvalidChapterNumber>(async () =>
                 await BllConfigObject.ImportToLayer("ELEC", new[] { await BllConfigObject.LoadFullObject(sockets.ConfigObjectId, source) }));
+        }
+
+        [Fact]
+        public void CopyWindowListsTheSourceItShows()
+        {
+            UiThread.Run(async () =>
+            {
+                TestProject.InitializeService();
+                async Task<string> Project(string name)
+                {
+                    var drawing = Path.ChangeExtension(TestProject.NewPath(), ".dxf");
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "drawing.dxf"), drawing);
+                    await ServiceBusiness.CreateFile(drawing, null, ConfigurationCopyEnum.None, false);
+                    await BllConfigObject.Save(await Sockets(name));
+                    return Path.ChangeExtension(drawing, ".telsalor");
+                }
+                var source = await Project("Sockets");
+                await Project("Local");
+
+                var form = (FormCloneLayer)WindowsInstance.Forms[FormWindowsEnum.CloneLayer];
+                form.Show();
+                T Find<T>(string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+                var layers = Find<ComboBoxEdit>("cbxLayerOrigin");
+                var origin = Find<TreeList>("tlComponentOrigin");
+                var dest = Find<TreeList>("tlComponentDest");
+                await UiThread.Until(() => layers.Properties.Items.Count == 1, "layers of the project");
+                async Task Lists(string file, string name)
+                {
+                    Find<ButtonEdit>("txtSourceName").Text = file;
+                    layers.SelectedItem = null;
+                    layers.SelectedItem = layers.Properties.Items.Cast<AutoCadLayer>().Single(t => t.Name == "ELEC");
+                    await UiThread.Until(() => origin.Nodes.Count == 1 && (origin.Nodes[0].Tag as ConfigObject)?.Name == name, name + " listed");
+                }
+
+                await Lists(source, "Sockets");
+                origin.FocusedNode = origin.Nodes[0];
+                Find<Button>("btnAdd").PerformClick();
+                Assert.Equal(1, dest.Nodes.Count);
+                // Back to the project's own drawing, as the window shows it at its start: the other file's rows go.
+                await Lists(ServiceBusiness.WorkingFile.CADFileFullPath, "Local");
+                Assert.Equal(0, dest.Nodes.Count);
+            });
         }
     }
 }

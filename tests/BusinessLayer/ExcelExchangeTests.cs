@@ -109,6 +109,11 @@ namespace TelsaLor.Tests.BusinessLayer
             Assert.Equal(3, partly.Item1.Single().Row);
             Assert.Equal("Name", partly.Item1.Single().Column);
 
+            // A row that the database refuses undoes the rows saved before it.
+            var tooLarge = WriteSheet(new[] { "Name", "Value" }, new Row("Height", 2M), new Row("Width", 123456789012M));
+            await Assert.ThrowsAnyAsync<Exception>(() => BllConfigVariable.ImportExcel(tooLarge));
+            Assert.Null(await BllConfigVariable.LoadByCode("Height"));
+
             var export = await BllConfigVariable.ExportExcel(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "out.xlsx"));
             Assert.Equal(ExcelImportExportErrorTypeEnum.WriteFile, export.Item1.Single().ErrorType);
         }

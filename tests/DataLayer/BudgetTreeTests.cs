@@ -47,6 +47,12 @@ namespace TelsaLor.Tests.DataLayer
             budget.RemoveChild(subChapter);
             Assert.Equal(0M, chapter.Total);
             Assert.Equal(0M, budget.BudgetTotal);
+
+            // A line outside every chapter was never in the budget's total.
+            var loose = new BudgetCompArticle { Name = "Loose", Price = 3, QuantityManual = 1 };
+            budget.AddChild(loose);
+            budget.RemoveChild(loose);
+            Assert.Equal(0M, budget.BudgetTotal);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Data.Entity;
 using System.IO;
 using System.Linq;
@@ -78,6 +79,17 @@ namespace TelsaLor.Tests.DataLayer
                 Assert.Equal(3, setting.DecimalPlaces);
                 Assert.True(setting.IgnoreZAxis);
                 Assert.Equal(LanguageEnum.ENGB, setting.Language);
+            }
+
+            // Edited in place, it gets its update date; explicit keys go in on one open connection.
+            using (var context = new BdlContext())
+            {
+                var read = await context.ConfigFamilies.SingleAsync();
+                var updated = read.UpdateDate;
+                read.Name = "Sockets";
+                await context.SaveChangesAsync();
+                Assert.NotEqual(updated, read.UpdateDate);
+                context.IdentityInsert("ConfigFamilies", () => Assert.Equal(ConnectionState.Open, context.Database.Connection.State));
             }
         }
 

@@ -229,6 +229,25 @@ namespace TelsaLor.Tests.Presentation
         }
 
         [Fact]
+        public void SubchapterKeepsItsNumberBesideTheLinesOfItsChapter()
+        {
+            UiThread.Run(async () =>
+            {
+                await NewProjectAsync();
+                await BllConfigFamily.SaveConfigFamily(new ConfigFamily { NumberDisplay = "1.1", Name = "Lighting" });
+                var form = await NewBudgetAsync();
+                var tree = Find<TreeList>(form);
+                Click(form, "tsbAddFamily");
+                await PickAsync<FormListConfigChapters>(r => ((ConfigFamily)r).NumberDisplay == "1");
+                await AddArticleAsync(form, "S16");
+                Click(form, "tsbAddFamily");
+                await PickAsync<FormListConfigChapters>(r => ((ConfigFamily)r).NumberDisplay == "1.1");
+                await UiThread.Until(() => (tree.FocusedNode?.Tag as BudgetFamily)?.Name == "Lighting", "subchapter added");
+                Assert.Equal("1.1", ((BudgetFamily)tree.FocusedNode.Tag).NumberDisplay);
+            });
+        }
+
+        [Fact]
         public void GenerationRunTwiceKeepsHandMadeLinesAndDoublesNothing()
         {
             UiThread.Run(async () =>

@@ -81,14 +81,30 @@ namespace TelsaLor.Tests.Presentation
                 Assert.Equal("ELEC", layers.FocusedNode?.Tag?.ToString());
 
                 Find<TextEdit>(form, "txtName").Text = "Sockets";
-                All(form).OfType<ToolStrip>().Select(t => t.Items["tsbAdArticle"]).Single(b => b != null).PerformClick();
+                var addArticle = All(form).OfType<ToolStrip>().Select(t => t.Items["tsbAdArticle"]).Single(b => b != null);
+                var save = All(form).OfType<ToolStrip>().Select(t => t.Items["tsbSave"]).Single(b => b != null);
+                addArticle.PerformClick();
+                addArticle.PerformClick();
                 var rows = (BindingList<ConfigObjectArticle>)Find<GridControl>(form, "gcConfig").DataSource;
-                var row = rows.Single();
+                var row = rows[1];
                 row.ConfigFamily = chapter;
                 row.CompArticle = article;
                 row.Quantity = 2;
                 row.Length = 3;
-                All(form).OfType<ToolStrip>().Select(t => t.Items["tsbSave"]).Single(b => b != null).PerformClick();
+
+                // With an empty row before it, the save is refused with its message.
+                async Task Refused()
+                {
+                    Form box = null;
+                    await UiThread.Until(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"))) != null, "refusal shown");
+                    box.Close();
+                }
+                var refused = Refused();
+                save.PerformClick();
+                await refused;
+                Assert.Empty(BllConfigObject.GetAllConfigs());
+                rows.RemoveAt(0);
+                save.PerformClick();
 
                 await UiThread.Until(() => BllConfigObject.GetAllConfigs().Any(), "configuration saved");
                 // Found again from the picked object, as the view does on the next click.

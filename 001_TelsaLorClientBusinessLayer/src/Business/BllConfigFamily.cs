@@ -61,10 +61,11 @@ namespace TelsaLor.Client.BusinessLayer.Business
       }
     }
 
-    public static async Task<ConfigFamily> SaveConfigFamily(ConfigFamily configFamily, bool validateNumberDisplay = false)
+    public static async Task<ConfigFamily> SaveConfigFamily(ConfigFamily configFamily, bool validateNumberDisplay = false, BdlContext importContext = null)
     {
-      using (BdlContext context = new BdlContext())
+      using (BdlContext ownContext = importContext == null ? new BdlContext() : null)
       {
+        BdlContext context = importContext ?? ownContext;
         if (validateNumberDisplay)
         {
           var determinedFamily = await context.ConfigFamilies.FirstOrDefaultAsync(t => t.NumberDisplay == configFamily.NumberDisplay);
@@ -125,7 +126,7 @@ namespace TelsaLor.Client.BusinessLayer.Business
           {
             try
             {
-              await SetExistingOrNewFamilies(excel.DataRows.OfType<ConfigFamily>());
+              await SetExistingOrNewFamilies(context, excel.DataRows.OfType<ConfigFamily>());
               transaction.Commit();
             }
             catch (System.Exception)
@@ -140,11 +141,11 @@ namespace TelsaLor.Client.BusinessLayer.Business
       });
     }
 
-    internal static async Task SetExistingOrNewFamilies(IEnumerable<ConfigFamily> collection)
+    internal static async Task SetExistingOrNewFamilies(BdlContext context, IEnumerable<ConfigFamily> collection)
     {
       foreach (var item in collection)
       {
-        await SaveConfigFamily(item, true);
+        await SaveConfigFamily(item, true, context);
       }
     }
 

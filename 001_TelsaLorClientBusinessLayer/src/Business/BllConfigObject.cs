@@ -84,6 +84,7 @@ namespace TelsaLor.Client.BusinessLayer.Business
                                                                      && t.LineType == selectedObject.LineType
                                                                      && t.Color == selectedObject.Color
                                                                      && t.BlockName == selectedObject.BlockName
+                                                                     && t.Shape == selectedObject.Shape
                                                                      && t.Advanced1Name == selectedObject.Advanced1Name
                                                                      && t.Advanced1 == selectedObject.Advanced1
                                                                      && t.Attribute1Name == selectedObject.Attribute1Name

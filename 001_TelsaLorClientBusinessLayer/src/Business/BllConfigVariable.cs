@@ -156,11 +156,13 @@ namespace TelsaLor.Client.BusinessLayer.Business
 
 		/// <summary>Saves the specified variable.</summary>
 		/// <param name="configVariable">The variable.</param>
+		/// <param name="importContext">The context of an import's transaction, or null for a context of its own.</param>
 		/// <returns>The saved object.</returns>
-		public static async Task<ConfigVariable> Save(ConfigVariable configVariable)
+		public static async Task<ConfigVariable> Save(ConfigVariable configVariable, BdlContext importContext = null)
 		{
-			using (var context = new BdlContext())
+			using (var ownContext = importContext == null ? new BdlContext() : null)
 			{
+				var context = importContext ?? ownContext;
 				if (context.ConfigVariables.Any(t => t.Name == configVariable.Name))
 				{
 					context.ConfigVariables.Attach(configVariable);
@@ -202,7 +204,7 @@ namespace TelsaLor.Client.BusinessLayer.Business
 					{
 						try
 						{
-							await SetExistingOrNewVariables(data.DataRows.OfType<ConfigVariable>());
+							await SetExistingOrNewVariables(ctx, data.DataRows.OfType<ConfigVariable>());
 							ctxTransaction.Commit();
 						}
 						catch(Exception)
@@ -217,15 +219,16 @@ namespace TelsaLor.Client.BusinessLayer.Business
 		}
 
 		/// <summary>Sets the existing or new variables.</summary>
+		/// <param name="context">The context of the import's transaction.</param>
 		/// <param name="collection">The collection.</param>
 		/// <returns>The task.</returns>
-		internal static async Task SetExistingOrNewVariables(IEnumerable<ConfigVariable> collection)
+		internal static async Task SetExistingOrNewVariables(BdlContext context, IEnumerable<ConfigVariable> collection)
 		{
 			await BllConfigVariable.GetVariables();
 
 			foreach (var configObject in collection)
 			{
-				await BllConfigVariable.Save(configObject);
+				await BllConfigVariable.Save(configObject, context);
 			}
 		}
 

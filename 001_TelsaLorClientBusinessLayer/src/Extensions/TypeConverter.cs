@@ -79,7 +79,7 @@ namespace TelsaLor.Client.BusinessLayer.Extensions
 
                 result.Append(prop.Name.ToLower());
                 result.Append(QUERY_STRING_VALUE_SEPERATOR);
-                result.Append((prop.GetValue(source) ?? string.Empty).ToString());
+                result.Append(Uri.EscapeDataString((prop.GetValue(source) ?? string.Empty).ToString()));
             }
 
             return result.ToString();
@@ -107,9 +107,9 @@ namespace TelsaLor.Client.BusinessLayer.Extensions
                     result.Append(QUERY_STRING_PROPERTY_SEPARATOR);
                 }
 
-                result.Append(property.Key);
+                result.Append(Uri.EscapeDataString(property.Key));
                 result.Append(QUERY_STRING_VALUE_SEPERATOR);
-                result.Append(property.Value);
+                result.Append(Uri.EscapeDataString(property.Value ?? string.Empty));
             }
 
             return result.ToString();

@@ -142,8 +142,8 @@ namespace TelsaLor.Client.BusinessLayer.Service
 
             if (confg != ConfigurationCopyEnum.None)
             {
-                BdlContext srcContext = await BdlContext.CreateTempContext(telsalorSource);
-                BdlContext destContext = new BdlContext();
+                using BdlContext srcContext = await BdlContext.CreateTempContext(telsalorSource);
+                using BdlContext destContext = new BdlContext();
 
                 await destContext.Budgets.AnyAsync();
 

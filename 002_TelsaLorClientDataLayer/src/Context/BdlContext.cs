@@ -58,6 +58,7 @@ namespace TelsaLor.Client.DataLayer.Context
         /// </summary>
         protected IEnumerable<ObjectStateEntry> GetAllChangedEntitiesExceptDeletedAndDetatched<T>()
         {
+            ChangeTracker.DetectChanges();
             return ObjectStateManager.GetObjectStateEntries(EntityState.Added | EntityState.Deleted | EntityState.Modified).Where(m => m.Entity is T);
         }
 
@@ -225,14 +226,28 @@ namespace TelsaLor.Client.DataLayer.Context
         public static async Task<BdlContext> CreateTempContext(string dbString)
         {
             var db = new BdlContext(dbString);
-            SetDBInitializer();
-            db.Database.Initialize(true);
-            await FixDatabaseData(db);
+            try
+            {
+                SetDBInitializer();
+                db.Database.Initialize(true);
+                await FixDatabaseData(db);
+            }
+            catch
+            {
+                db.Dispose();
+                throw;
+            }
             return db;
         }
 
         public void IdentityInsert(string tableName, System.Action action)
         {
+            // The setting lasts for the session: ON, the action and OFF share one open connection.
+            bool opened = Database.Connection.State != System.Data.ConnectionState.Open;
+            if (opened)
+            {
+                Database.Connection.Open();
+            }
             Database.ExecuteSqlCommand("SET IDENTITY_INSERT " + QuoteIdentifier(tableName) + " ON");
             try
             {
@@ -241,6 +256,10 @@ namespace TelsaLor.Client.DataLayer.Context
             finally
             {
                 Database.ExecuteSqlCommand("SET IDENTITY_INSERT " + QuoteIdentifier(tableName) + " OFF");
+                if (opened)
+                {
+                    Database.Connection.Close();
+                }
             }
         }
 

@@ -137,15 +137,11 @@ namespace TelsaLor.Client.DataLayer.Model
                 BudgetCompArticle tmp = ob as BudgetCompArticle;
                 BudgetCompArticles.Remove(tmp);
                 // An article inside a family is subtracted through the family, whose
-                // IncrementTotal forwards the change up to this budget; a loose article is
-                // subtracted directly.
+                // IncrementTotal forwards the change up to this budget; a loose article was never
+                // added to the budget's total, so nothing comes off it.
                 if (tmp.BudgetFamily != null)
                 {
                     tmp.BudgetFamily.RemoveChild(tmp);
-                }
-                else
-                {
-                    IncrementTotal(-tmp.Total);
                 }
                 _removeElements.Item2.Add(tmp);
             }

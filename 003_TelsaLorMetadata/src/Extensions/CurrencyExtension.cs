@@ -75,7 +75,7 @@ namespace TelsaLor.Metadata.Extensions
 					return ((float)arg).ToCurrency(_decimalPlaces);
 				if (arg is int)
 					return ((int)arg).ToCurrency(_decimalPlaces);
-				return string.Empty;
+				return (arg as IFormattable)?.ToString(format, CultureInfo.CurrentCulture) ?? arg?.ToString() ?? string.Empty;
 			}
 
 			public CurrencyFormatter()

@@ -88,7 +88,7 @@ namespace TelsaLor.Metadata.Extensions
 					return ((float)arg).ToNumber(_decimalPlaces);
 				if (arg is int)
 					return ((int)arg).ToNumber(_decimalPlaces);
-				return string.Empty;
+				return (arg as IFormattable)?.ToString(format, CultureInfo.CurrentCulture) ?? arg?.ToString() ?? string.Empty;
 			}
 
 			public NumbersFormatter()

@@ -244,9 +244,9 @@ namespace TelsaLor.Client.BasePresentation.Controls
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && components != null)
+			if (disposing)
 			{
-				components.Dispose();
+				components?.Dispose();
 
                 ResetCahedList();
             }
@@ -297,7 +297,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
 			{
 				var prop = ObjectContext.GetType().GetProperty(BindingProperty);
 				txtLabel.Text = prop != null
-								? prop.GetValue(ObjectContext).ToString()
+								? prop.GetValue(ObjectContext)?.ToString()
 								: ObjectContext.ToString();
 			}
 

@@ -30,7 +30,7 @@ namespace TelsaLor.Client.BasePresentation.Helpers
                     if (_animationInterval == null)
                     {
                         var diff = IsReverse ? (StartStep - FinalStep) : (FinalStep - StartStep);
-                        _animationInterval = Duration/diff;
+                        _animationInterval = Duration/Math.Max(diff, 1);
                         _stepJumping = (int)Math.Floor((double) diff/Duration);
                         _stepJumping = _stepJumping != 0 ? _stepJumping * 10 : 1;
                         _animationInterval = _animationInterval == 0 ? 1 : _animationInterval;
@@ -55,7 +55,7 @@ namespace TelsaLor.Client.BasePresentation.Helpers
             {
                 get
                 {
-                    if ((IsReverse && CurrentStep < FinalStep) || (!IsReverse && !(CurrentStep < FinalStep))) return true;
+                    if ((IsReverse && !(CurrentStep > FinalStep)) || (!IsReverse && !(CurrentStep < FinalStep))) return true;
                     return false;
                 }
             }
@@ -69,6 +69,7 @@ namespace TelsaLor.Client.BasePresentation.Helpers
                 {
                     _currentStep += IsReverse ? (-1*_stepJumping) : _stepJumping;
                     if (!IsReverse && _currentStep > FinalStep) _currentStep = FinalStep;
+                    if (IsReverse && _currentStep < FinalStep) _currentStep = FinalStep;
                 }
 
                 return _currentStep ?? 0;

@@ -84,7 +84,7 @@ namespace TelsaLor.Client.BasePresentation.Model
         internal void Destroy(BaseForm form)
         {
             var item = this.FirstOrDefault(t => t.Value == form);
-            if (item.Key != null)
+            if (item.Value != null)
             {
                 Remove(item.Key);
             }

@@ -8,13 +8,13 @@ namespace TelsaLor.Client.BasePresentation.Model
     {
         public static BaseForm FindWindow(System.Windows.Forms.IWin32Window owner)
         {
-            if (_formInstance.Any(t => t.Value.Handle == owner.Handle))
+            if (Forms.Any(t => t.Value.Handle == owner.Handle))
             {
-                return _formInstance.FirstOrDefault(t => t.Value.Handle == owner.Handle).Value;
+                return Forms.FirstOrDefault(t => t.Value.Handle == owner.Handle).Value;
             }
-            if (_listInstance.Any(t => t.Value.Handle == owner.Handle))
+            if (Lists.Any(t => t.Value.Handle == owner.Handle))
             {
-                return _listInstance.FirstOrDefault(t => t.Value.Handle == owner.Handle).Value;
+                return Lists.FirstOrDefault(t => t.Value.Handle == owner.Handle).Value;
             }
 
             return null;

@@ -412,7 +412,7 @@ namespace TelsaLor.Client.BasePresentation.Models
                 SycnObject(createdNode, ob, addedToBudget, newIndex);
 
                 var newOb = ob as IAutoNumber;
-                while (_generateArray.ContainsKey(newOb.NumberDisplay))
+                while (_generateArray.ContainsKey(newOb.Number))
                 {
                     newOb.Index++;
                 }
@@ -463,6 +463,10 @@ namespace TelsaLor.Client.BasePresentation.Models
             }
             var tempNode = node.Tag as IChild;
             if (tempNode != null) _baseBudget.RemoveChild(tempNode);
+
+            var notify = node.Tag as INotifyPropertyChanged;
+            if (notify != null) notify.PropertyChanged -= obAsNotify_PropertyChanged;
+            if (node.Tag != null) _internalList.Remove(node.Tag);
 
             var indexedNode = node.Tag as IAutoNumber;
             if (indexedNode != null) _generateArray.Remove(indexedNode.Number);

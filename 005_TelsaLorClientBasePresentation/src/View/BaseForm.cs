@@ -29,6 +29,7 @@ namespace TelsaLor.Client.BasePresentation.View
         protected IContainer _baseComponents;
         protected ToolStrip tbsDefault;
         protected bool _isTemp;
+        private EventHandler _tempDeactivate;
         protected bool _initialized;
         public const int ALL_PADDING = 0;
         protected bool _closeOnSelection;
@@ -240,13 +241,15 @@ namespace TelsaLor.Client.BasePresentation.View
             else
                 Location = new Point(absoluteLocation.X + padX, absoluteLocation.Y);
 
-            Deactivate += (sender, e) =>
-            {
-                if (!IsDisposed)
+            // Once per form: a cached list window is shown as a temp dialog again and again.
+            if (_tempDeactivate == null)
+                Deactivate += _tempDeactivate = (sender, e) =>
                 {
-                    IsTempCloseChanged();
-                }
-            };
+                    if (!IsDisposed)
+                    {
+                        IsTempCloseChanged();
+                    }
+                };
 
             SetSelectedObjectTmp(selectedObject);
 
@@ -554,6 +557,7 @@ namespace TelsaLor.Client.BasePresentation.View
                 if (item is DevExpress.XtraGrid.GridControl grid)
                 {
                     var view = grid.MainView as DevExpress.XtraGrid.Views.Grid.GridView;
+                    if (view == null) continue;
                     view.RowDeleted += (object s, DevExpress.Data.RowDeletedEventArgs e) => SetChanged();
                     view.RowUpdated += (object s, DevExpress.XtraGrid.Views.Base.RowObjectEventArgs e) => SetChanged();
                 }

@@ -65,6 +65,10 @@ namespace TelsaLor.Client.BasePresentation.View.Form
                {
                    _layerSource = value;
                }
+               else
+               {
+                   _layerSource = null;
+               }
            }
        }
 
@@ -83,6 +87,9 @@ namespace TelsaLor.Client.BasePresentation.View.Form
         private void txtSourceName_TextChanged_1(object sender, EventArgs e)
         {
             LayerSource = txtSourceName.Text;
+            // The rows of the previous source have no meaning in the new one.
+            tlComponentOrigin.Nodes.Clear();
+            ClearTlComponentsDest();
         }
 
         private void cbxLayerDest_SelectedIndexChanged(object sender, EventArgs e)

@@ -182,6 +182,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
             for (int i = 0; i < gvConfig.DataRowCount; i++)
             {
                 rowResults = ValidateRow(gvConfig, i) && result;
+                result = rowResults;
             }
 
             if (rowResults)
