@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Threading.Tasks;
+using TelsaLor.Client.BusinessLayer.Enum;
 using TelsaLor.Client.BusinessLayer.Service;
 using TelsaLor.Client.CAD;
 using TelsaLor.Client.DataLayer.Context;
@@ -40,6 +41,18 @@ namespace TelsaLor.Tests
         }
 
         private static bool _serviceInitialized;
+
+        /// <summary>
+        /// Makes a new project from a copy of the test drawing the program's way; answers its project file.
+        /// </summary>
+        public static async Task<string> NewFromDrawingAsync()
+        {
+            InitializeService();
+            var drawing = Path.ChangeExtension(NewPath(), ".dxf");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "drawing.dxf"), drawing);
+            await ServiceBusiness.CreateFile(drawing, null, ConfigurationCopyEnum.None, false);
+            return Path.ChangeExtension(drawing, ".telsalor");
+        }
 
         /// <summary>
         /// Opens the project the program's way once the service is initialized.

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -9,7 +7,6 @@ using TelsaLor.Client.BasePresentation.Enum;
 using TelsaLor.Client.BasePresentation.Model;
 using TelsaLor.Client.BasePresentation.View.Form;
 using TelsaLor.Client.BusinessLayer.Business;
-using TelsaLor.Client.BusinessLayer.Enum;
 using TelsaLor.Client.BusinessLayer.Exceptions;
 using TelsaLor.Client.BusinessLayer.ModelCAD;
 using TelsaLor.Client.BusinessLayer.Service;
@@ -83,14 +80,11 @@ namespace TelsaLor.Tests.BusinessLayer
         {
             UiThread.Run(async () =>
             {
-                TestProject.InitializeService();
                 async Task<string> Project(string name)
                 {
-                    var drawing = Path.ChangeExtension(TestProject.NewPath(), ".dxf");
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "drawing.dxf"), drawing);
-                    await ServiceBusiness.CreateFile(drawing, null, ConfigurationCopyEnum.None, false);
+                    var file = await TestProject.NewFromDrawingAsync();
                     await BllConfigObject.Save(await Sockets(name));
-                    return Path.ChangeExtension(drawing, ".telsalor");
+                    return file;
                 }
                 var source = await Project("Sockets");
                 await Project("Local");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -18,7 +17,6 @@ using TelsaLor.Client.BasePresentation.View.Form;
 using TelsaLor.Client.BasePresentation.View.List;
 using TelsaLor.Client.BasePresentation.ViewDialog;
 using TelsaLor.Client.BusinessLayer.Business;
-using TelsaLor.Client.BusinessLayer.Enum;
 using TelsaLor.Client.BusinessLayer.Model;
 using TelsaLor.Client.BusinessLayer.Service;
 using TelsaLor.Client.DataLayer.Enum;
@@ -39,10 +37,7 @@ namespace TelsaLor.Tests.Presentation
         // Chapters 1 Electricity and 2 Walls; the drawing's sockets x2 and lines x1.5 (manual lengths of 1) in 1, its walls x Height 3 in 2.
         private static async Task NewProjectAsync()
         {
-            TestProject.InitializeService();
-            var drawing = Path.ChangeExtension(TestProject.NewPath(), ".dxf");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "drawing.dxf"), drawing);
-            await ServiceBusiness.CreateFile(drawing, null, ConfigurationCopyEnum.None, false);
+            await TestProject.NewFromDrawingAsync();
             var electricity = await BllConfigFamily.SaveConfigFamily(new ConfigFamily { NumberDisplay = "1", Name = "Electricity" });
             var walls = await BllConfigFamily.SaveConfigFamily(new ConfigFamily { NumberDisplay = "2", Name = "Walls" });
             var manual = BllConfigVariable.GetManualVariable();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -14,8 +13,6 @@ using TelsaLor.Client.BasePresentation.Enum;
 using TelsaLor.Client.BasePresentation.Model;
 using TelsaLor.Client.BasePresentation.View.List;
 using TelsaLor.Client.BusinessLayer.Business;
-using TelsaLor.Client.BusinessLayer.Enum;
-using TelsaLor.Client.BusinessLayer.Service;
 using TelsaLor.Client.CAD;
 using TelsaLor.Client.DataLayer.Model;
 using TelsaLor.Client.DataLayer.Enum;
@@ -60,10 +57,7 @@ namespace TelsaLor.Tests.Presentation
         {
             UiThread.Run(async () =>
             {
-                TestProject.InitializeService();
-                var drawing = Path.ChangeExtension(TestProject.NewPath(), ".dxf");
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "drawing.dxf"), drawing);
-                await ServiceBusiness.CreateFile(drawing, null, ConfigurationCopyEnum.None, false);
+                await TestProject.NewFromDrawingAsync();
                 var chapter = await BllConfigFamily.SaveConfigFamily(new ConfigFamily { NumberDisplay = "1", Name = "Electricity" });
                 var article = await BllCompArticle.Save(new CompArticle { Code = "S16", Name = "Socket 16A", UnityType = "un", Price = 4 });
 
