@@ -14,8 +14,8 @@ namespace TelsaLor.Metadata.Helpers
         {
             try
             {
-                var s1 = s.Split('.');
-                return int.Parse(s1[s1.Length - 1]);
+                var parts = s.Split('.');
+                return int.Parse(parts[parts.Length - 1]);
             }
             catch
             {
