@@ -2,7 +2,7 @@ namespace DevExpress.UserSkins {
     public class TelsaLorSkin {
         public TelsaLorSkin() {
         }
-        public string[] SkinInfo1 {
+        public string[] SkinInfo {
             get { return new string[] { "TelsaLorSkin", "telsalorskin." }; }
         }
     }
