@@ -40,14 +40,14 @@ namespace TelsaLor.Client.DataLayer.Context
         }
 
         private BdlContext(string fileName)
-            : base(GetConnectionStringNameForFile(fileName))
+            : base(GetConnectionStringForFile(fileName))
         {
             Configuration.ProxyCreationEnabled = false;
         }
 
         private void LogChangedTime(bool silent = false)
         {
-            foreach (ObjectStateEntry objectStateEntry in GetAllChangedEntitiesExceptDeletedAndDetatched<BaseModelNotification>())
+            foreach (ObjectStateEntry objectStateEntry in GetAllChangedEntities<BaseModelNotification>())
             {
                 (objectStateEntry.Entity as BaseModelNotification).UpdateUpdateDate(silent);
             }
@@ -56,13 +56,13 @@ namespace TelsaLor.Client.DataLayer.Context
         /// <summary>
         /// Returns all added, modified or deleted entities of type T in the current data context
         /// </summary>
-        protected IEnumerable<ObjectStateEntry> GetAllChangedEntitiesExceptDeletedAndDetatched<T>()
+        protected IEnumerable<ObjectStateEntry> GetAllChangedEntities<T>()
         {
             ChangeTracker.DetectChanges();
             return ObjectStateManager.GetObjectStateEntries(EntityState.Added | EntityState.Deleted | EntityState.Modified).Where(m => m.Entity is T);
         }
 
-        private static string GetConnectionStringNameForFile(string fileName)
+        private static string GetConnectionStringForFile(string fileName)
         {
             return "Data Source=" + fileName;
         }
@@ -100,7 +100,7 @@ namespace TelsaLor.Client.DataLayer.Context
 
         public static void ChangeSQLCEFile(string filePath)
         {
-            CONNECTION_STRING = GetConnectionStringNameForFile(filePath);
+            CONNECTION_STRING = GetConnectionStringForFile(filePath);
         }
 
         public static async Task CreateUpdateDatabaseAsync()

@@ -27,9 +27,9 @@ namespace TelsaLor.Client.DataLayer.Model
             set { _budgetId = value; }
         }
 
-        private string _budgetNumber;
+        private string _name;
         [StringLength(200)]
-        public string Name { get { return _budgetNumber; } set { _budgetNumber = value; OnPropertyChanged("Name"); } }
+        public string Name { get { return _name; } set { _name = value; OnPropertyChanged("Name"); } }
 
         [StringLength(10)]
         public string BudgetNumber { get; set; }
@@ -113,16 +113,16 @@ namespace TelsaLor.Client.DataLayer.Model
         {
             if(child is BudgetCompArticle)
             {
-                BudgetCompArticle tmp = child as BudgetCompArticle;
-                BudgetCompArticles.Add(tmp);
-                tmp.Budget = this;
+                BudgetCompArticle article = child as BudgetCompArticle;
+                BudgetCompArticles.Add(article);
+                article.Budget = this;
             }
             else if(child is BudgetFamily)
             {
-                BudgetFamily tmp = child as BudgetFamily;
+                BudgetFamily family = child as BudgetFamily;
                 _isDirtyBudgetFamiliesOrdered = true;
-                tmp.Budget = this;
-                BudgetFamilies.Add(tmp);
+                family.Budget = this;
+                BudgetFamilies.Add(family);
             }
             if (parent != null)
             {
@@ -134,33 +134,33 @@ namespace TelsaLor.Client.DataLayer.Model
         {
             if(ob is BudgetCompArticle)
             {
-                BudgetCompArticle tmp = ob as BudgetCompArticle;
-                BudgetCompArticles.Remove(tmp);
+                BudgetCompArticle article = ob as BudgetCompArticle;
+                BudgetCompArticles.Remove(article);
                 // An article inside a family is subtracted through the family, whose
                 // IncrementTotal forwards the change up to this budget; a loose article was never
                 // added to the budget's total, so nothing comes off it.
-                if (tmp.BudgetFamily != null)
+                if (article.BudgetFamily != null)
                 {
-                    tmp.BudgetFamily.RemoveChild(tmp);
+                    article.BudgetFamily.RemoveChild(article);
                 }
-                _removeElements.Item2.Add(tmp);
+                _removeElements.Item2.Add(article);
             }
             else if (ob is BudgetFamily)
             {
-                BudgetFamily tmp = ob as BudgetFamily;
-                BudgetFamilies.Remove(tmp);
+                BudgetFamily family = ob as BudgetFamily;
+                BudgetFamilies.Remove(family);
                 // Families follow the same split: a nested family is detached from its parent,
                 // which passes the negative total upward, while a top-level family's total comes
                 // straight off BudgetTotal.
-                if (tmp.ParentBudgetFamily != null)
+                if (family.ParentBudgetFamily != null)
                 {
-                    tmp.ParentBudgetFamily.RemoveChild(tmp);
+                    family.ParentBudgetFamily.RemoveChild(family);
                 }
                 else
                 {
-                    IncrementTotal(-tmp.Total);
+                    IncrementTotal(-family.Total);
                 }
-                _removeElements.Item1.Add(tmp);
+                _removeElements.Item1.Add(family);
             }
         }
 
