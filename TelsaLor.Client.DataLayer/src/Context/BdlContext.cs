@@ -1,5 +1,6 @@
 using TelsaLor.Client.DataLayer.Migrations;
 using TelsaLor.Client.DataLayer.Model;
+using TelsaLor.Metadata.Const;
 
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -95,7 +96,7 @@ namespace TelsaLor.Client.DataLayer.Context
             modelBuilder.Conventions.Remove<ManyToManyCascadeDeleteConvention>();
 
             modelBuilder.Conventions.Remove<DecimalPropertyConvention>();
-            modelBuilder.Conventions.Add(new DecimalPropertyConvention(18, 8));
+            modelBuilder.Conventions.Add(new DecimalPropertyConvention(18, PropertyConstSizes.MAX_DECIMAL_PLACES));
         }
 
         public static void ChangeSQLCEFile(string filePath)

@@ -3,6 +3,7 @@
  * Model namespace, where its name would hide System.Version.
  */
 using System.ComponentModel.DataAnnotations;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer
 {
@@ -11,7 +12,7 @@ namespace TelsaLor.Client.DataLayer
         [Key]
         public int VersionId { get; set; }
 
-        [StringLength(20)]
+        [StringLength(PropertyConstSizes.SMALL_STRING)]
         public string DataVersion { get; set; }
     }
 }

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -28,24 +29,24 @@ namespace TelsaLor.Client.DataLayer.Model
         }
 
         private string _name;
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Name { get { return _name; } set { _name = value; OnPropertyChanged("Name"); } }
 
-        [StringLength(10)]
+        [StringLength(PropertyConstSizes.NUMBER)]
         public string BudgetNumber { get; set; }
 
         public DateTime BudgetDate { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string BudgetAddress1 { get; set; }
 
-        [StringLength(10)]
+        [StringLength(PropertyConstSizes.CEP)]
         public string BudgetCEP { get; set; }
         
-        [StringLength(50)]
+        [StringLength(PropertyConstSizes.COUNTRY)]
         public string BudgetCountry { get; set; }
 
-        [StringLength(100)]
+        [StringLength(PropertyConstSizes.HALF_NAME)]
         public string BudgetCity { get; set; }
 
         private decimal _budgetTotal;

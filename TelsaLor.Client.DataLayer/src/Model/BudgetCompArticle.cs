@@ -13,6 +13,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using TelsaLor.Metadata.Interfaces;
 using System.Runtime.Serialization;
 using TelsaLor.Metadata.Helpers;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -23,19 +24,19 @@ namespace TelsaLor.Client.DataLayer.Model
         public int BudgetCompArticleId { get; set; }
 
         private string _name;
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Name { get { return _name; } set { _name = value; OnPropertyChanged("Name"); } }
 
         private string _description;
-        [StringLength(4000)]
+        [StringLength(PropertyConstSizes.DESCRIPTION)]
         public string Description { get { return _description; } set { _description = value; OnPropertyChanged("Description"); } }
 
         private string _unityType;
-        [StringLength(20)]
+        [StringLength(PropertyConstSizes.SMALL_STRING)]
         public string UnityType { get { return _unityType; } set { _unityType = value; OnPropertyChanged("UnityType"); } }
 
         private string _number;
-        [StringLength(36)]
+        [StringLength(PropertyConstSizes.NUMBER_KEY)]
         public string Number
         {
             // Built lazily on first read. If the article has no family yet, BuildNumber leaves the
@@ -54,7 +55,7 @@ namespace TelsaLor.Client.DataLayer.Model
 
         private IParentList _parent;
 
-        [StringLength(36)]
+        [StringLength(PropertyConstSizes.NUMBER_KEY)]
         public string NumberDisplay { get { return this.Number; } set { this.Number = value; this.OnPropertyChanged(nameof(this.NumberDisplay)); } }
 
         /// <summary>
@@ -86,7 +87,7 @@ namespace TelsaLor.Client.DataLayer.Model
 
         public int BudgetFamilyId { get; set; }
 
-        [StringLength(20)]
+        [StringLength(PropertyConstSizes.SMALL_STRING)]
         public string CompArticleCode { get; set; }
 
         public Guid? BudgetId { get; set; }

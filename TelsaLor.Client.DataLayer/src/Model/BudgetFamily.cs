@@ -16,6 +16,7 @@ using System.Linq;
 using TelsaLor.Metadata.Interfaces;
 using System.Runtime.Serialization;
 using TelsaLor.Metadata.Helpers;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -23,11 +24,11 @@ namespace TelsaLor.Client.DataLayer.Model
     public class BudgetFamily : BaseModelNotification, IBudgetFamily, IConfig, IAutoNumber, IParentList, IChild, IExportReport
     {
         private string _number;
-        [StringLength(36)]
+        [StringLength(PropertyConstSizes.NUMBER_KEY)]
         public string Number { get { return _number; } set { _number = value; OnPropertyChanged("Number"); } }
 
         private string _numberDisplay;
-        [StringLength(36)]
+        [StringLength(PropertyConstSizes.NUMBER_KEY)]
         public string NumberDisplay
         {
             // Built lazily like the article number. Setting it derives Index from the text, and
@@ -38,9 +39,9 @@ namespace TelsaLor.Client.DataLayer.Model
         }
 
         public int BudgetFamilyId { get; set; }
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Name { get; set; }
-        [StringLength(4000)]
+        [StringLength(PropertyConstSizes.DESCRIPTION)]
         public string Description { get; set; }
 
         private decimal _total;
@@ -50,7 +51,7 @@ namespace TelsaLor.Client.DataLayer.Model
         /// </summary>
         public decimal Total { get { return _total; } set { IncrementTotal(value - _total); _total = value; OnPropertyChanged("Total"); } }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string ConfigFamilyNumber { get; set; }
 
 

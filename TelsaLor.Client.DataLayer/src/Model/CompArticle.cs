@@ -8,6 +8,7 @@ using TelsaLor.Client.DataLayer.Interfaces;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Xml.Serialization;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -17,7 +18,7 @@ namespace TelsaLor.Client.DataLayer.Model
 
         private string _code;
         [Key]
-        [StringLength(20)]
+        [StringLength(PropertyConstSizes.SMALL_STRING)]
         public string Code { get { return _code; } set { _code = value; OnPropertyChanged("Code"); } }
 
         private int? _compArticleFamilyId;
@@ -27,15 +28,15 @@ namespace TelsaLor.Client.DataLayer.Model
         public int? CompArticleSubFamilyId { get { return _compArticleSubFamilyId; } set { _compArticleSubFamilyId = value; OnPropertyChanged("CompArticleSubFamilyId"); } }
 
         private string _name;
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Name { get { return _name; } set { _name = value; OnPropertyChanged("Name"); } }
 
         private string _description;
-        [StringLength(4000)]
+        [StringLength(PropertyConstSizes.DESCRIPTION)]
         public string Description { get { return _description; } set { _description = value; OnPropertyChanged("Description"); } }
 
         private string _unitType;
-        [StringLength(20)]
+        [StringLength(PropertyConstSizes.SMALL_STRING)]
         public string UnityType { get { return _unitType; } set { _unitType = value; OnPropertyChanged("UnityType"); } }
 
         private decimal _price;

@@ -6,6 +6,7 @@
 using TelsaLor.Client.DataLayer.Interfaces;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -20,7 +21,7 @@ namespace TelsaLor.Client.DataLayer.Model
 
         private string _name;
         [Required]
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Name { get { return _name; } set { _name = value; OnPropertyChanged("Name"); } }
 
         private int? _parentCompArticleFamilyId;

@@ -6,6 +6,7 @@
 using TelsaLor.Client.DataLayer.Interfaces;
 using System;
 using System.ComponentModel.DataAnnotations;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -13,20 +14,20 @@ namespace TelsaLor.Client.DataLayer.Model
     {
         private string _number;
         [Key]
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Number { get { return _number; } set { _number = value; OnPropertyChanged("Number"); } }
 
         private string _numberDisplay;
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string NumberDisplay { get { return _numberDisplay; } set { _numberDisplay = value; OnPropertyChanged("NumberDisplay"); } }
 
         private string _name;
         [Required]
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Name { get { return _name; } set { _name = value; OnPropertyChanged("Name"); } }
 
         private string _description;
-        [StringLength(4000)]
+        [StringLength(PropertyConstSizes.DESCRIPTION)]
         public string Description { get { return _description; } set { _description = value; OnPropertyChanged("Description"); } }
 
         public ConfigFamily()

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using TelsaLor.Metadata.Helpers;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -19,45 +20,45 @@ namespace TelsaLor.Client.DataLayer.Model
         [Key]
         public int ConfigObjectId { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Name { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string LayerName { get; set; }
 
         public CadObjectTypeEnum? Type { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Shape { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string LineType { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string BlockName { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Color { get; set; }
 
-        [StringLength(4000)]
+        [StringLength(PropertyConstSizes.DESCRIPTION)]
         public string Contents { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Advanced1Name { get; set; }
 
-        [StringLength(4000)]
+        [StringLength(PropertyConstSizes.DESCRIPTION)]
         public string Advanced1 { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Attribute1Name { get; set; }
 
-        [StringLength(4000)]
+        [StringLength(PropertyConstSizes.DESCRIPTION)]
         public string Attribute1 { get; set; }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Attribute2Name { get; set; }
 
-        [StringLength(4000)]
+        [StringLength(PropertyConstSizes.DESCRIPTION)]
         public string Attribute2 { get; set; }
 
         [NotMapped]

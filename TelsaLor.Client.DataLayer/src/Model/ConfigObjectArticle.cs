@@ -8,6 +8,7 @@
 using TelsaLor.Client.DataLayer.Interfaces;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -24,21 +25,21 @@ namespace TelsaLor.Client.DataLayer.Model
         [ForeignKey("ConfigObjectId")]
         public ConfigObject ConfigObject { get { return _configObject; } set { _configObject = value; if (value != null) { ConfigObjectId = value.ConfigObjectId; } } }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string ConfigFamilyNumber { get; set; }
 
         private ConfigFamily _configFamily;
         [ForeignKey("ConfigFamilyNumber")]
         public ConfigFamily ConfigFamily { get { return _configFamily; } set { _configFamily = value; ConfigFamilyNumber = value?.Number; OnPropertyChanged("ConfigFamily"); } }
 
-        [StringLength(20)]
+        [StringLength(PropertyConstSizes.SMALL_STRING)]
         public string CompArticleCode { get; set; }
 
         private CompArticle _compArticle;
         [ForeignKey("CompArticleCode")]
         public CompArticle CompArticle { get { return _compArticle; } set { _compArticle = value; CompArticleCode = value?.Code; OnPropertyChanged("CompArticle"); } }
 
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string ConfigVariableName { get; set; }
 
         private ConfigVariable _configVariable;

@@ -4,6 +4,7 @@
  */
 using TelsaLor.Client.DataLayer.Interfaces;
 using System.ComponentModel.DataAnnotations;
+using TelsaLor.Metadata.Const;
 
 namespace TelsaLor.Client.DataLayer.Model
 {
@@ -11,7 +12,7 @@ namespace TelsaLor.Client.DataLayer.Model
     {
         private string _name;
         [Key]
-        [StringLength(200)]
+        [StringLength(PropertyConstSizes.NAME)]
         public string Name { get { return _name; } set { _name = value; OnPropertyChanged("Name"); } }
 
         private decimal _value;
