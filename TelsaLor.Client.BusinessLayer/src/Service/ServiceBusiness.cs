@@ -117,37 +117,37 @@ namespace TelsaLor.Client.BusinessLayer.Service
             await AppSettings.LoadFromDatabase();
         }
 
-        public static async Task CreateFile(string dxgFile, string telsalorSource, ConfigurationCopyEnum confg, bool removeInvalidComponents)
+        public static async Task CreateFile(string dxgFile, string telsalorSource, ConfigurationCopyEnum copyParts, bool removeInvalidComponents)
         {
-            string TelsaLorFile = Path.Combine(Path.GetDirectoryName(dxgFile), Path.GetFileNameWithoutExtension(dxgFile) + ".telsalor");
+            string telsalorFile = Path.Combine(Path.GetDirectoryName(dxgFile), Path.GetFileNameWithoutExtension(dxgFile) + ".telsalor");
 
-            if (File.Exists(TelsaLorFile))
+            if (File.Exists(telsalorFile))
             {
                 try
                 {
-                    File.Delete(TelsaLorFile);
+                    File.Delete(telsalorFile);
                 }
                 catch
                 {
-                    throw new DeleteTelsaLorFileException(TelsaLorFile);
+                    throw new DeleteTelsaLorFileException(telsalorFile);
                 }
             }
 
-            _workingFile = await ResetConnectionAsync(TelsaLorFile, dxgFile, true);
+            _workingFile = await ResetConnectionAsync(telsalorFile, dxgFile, true);
 
             _instance.LoadFile(dxgFile);
-            _recentFiles.AddToRecents(TelsaLorFile);
+            _recentFiles.AddToRecents(telsalorFile);
 
             await AppSettings.LoadFromDatabase();
 
-            if (confg != ConfigurationCopyEnum.None)
+            if (copyParts != ConfigurationCopyEnum.None)
             {
                 using BdlContext srcContext = await BdlContext.CreateTempContext(telsalorSource);
                 using BdlContext destContext = new BdlContext();
 
                 await destContext.Budgets.AnyAsync();
 
-                if ((confg & ConfigurationCopyEnum.ArticlesFamilies) == ConfigurationCopyEnum.ArticlesFamilies)
+                if ((copyParts & ConfigurationCopyEnum.ArticlesFamilies) == ConfigurationCopyEnum.ArticlesFamilies)
                 {
                     destContext.IdentityInsert("CompArticleFamilies", () =>
                     {
@@ -171,7 +171,7 @@ namespace TelsaLor.Client.BusinessLayer.Service
                     }
                 }
 
-                if ((confg & ConfigurationCopyEnum.ConfigFam) == ConfigurationCopyEnum.ConfigFam)
+                if ((copyParts & ConfigurationCopyEnum.ConfigFam) == ConfigurationCopyEnum.ConfigFam)
                 {
                     foreach (ConfigFamily row in srcContext.ConfigFamilies)
                     {
@@ -179,7 +179,7 @@ namespace TelsaLor.Client.BusinessLayer.Service
                     }
                 }
 
-                if ((confg & ConfigurationCopyEnum.Variables) == ConfigurationCopyEnum.Variables)
+                if ((copyParts & ConfigurationCopyEnum.Variables) == ConfigurationCopyEnum.Variables)
                 {
                     foreach (ConfigVariable configVar in srcContext.ConfigVariables.Where(t => t.ManualVariable == false))
                     {
@@ -195,7 +195,7 @@ namespace TelsaLor.Client.BusinessLayer.Service
                     }
                 }
 
-                if ((confg & ConfigurationCopyEnum.Configuration) == ConfigurationCopyEnum.Configuration)
+                if ((copyParts & ConfigurationCopyEnum.Configuration) == ConfigurationCopyEnum.Configuration)
                 {
                     if (removeInvalidComponents)
                     {
