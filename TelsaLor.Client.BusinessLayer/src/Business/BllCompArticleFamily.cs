@@ -204,16 +204,16 @@ namespace TelsaLor.Client.BusinessLayer.Business
 
             await context.SaveChangesAsync();
 
-            foreach (CompArticle articlen in collection.SelectMany(t=>t))
+            foreach (CompArticle article in collection.SelectMany(t=>t))
             {
-                if (articlen.CompArticleFamily != null)
+                if (article.CompArticleFamily != null)
                 {
-                    articlen.CompArticleFamily = subfamiliesFamiliesDictionary[articlen.CompArticleFamily.Name];
+                    article.CompArticleFamily = subfamiliesFamiliesDictionary[article.CompArticleFamily.Name];
 
-                    if (articlen.CompArticleSubFamily != null)
+                    if (article.CompArticleSubFamily != null)
                     {
-                        articlen.CompArticleSubFamily =
-                            GetExistingOrNewSubFamilyByName(context, transaction, articlen.CompArticleFamily, articlen.CompArticleSubFamily.Name);
+                        article.CompArticleSubFamily =
+                            GetExistingOrNewSubFamilyByName(context, transaction, article.CompArticleFamily, article.CompArticleSubFamily.Name);
                     }
                 }
             }

@@ -16,14 +16,14 @@ namespace TelsaLor.Client.BusinessLayer.Business
         /// <summary>
         /// Retrieves the config objects assigned to the given layer.
         /// </summary>
-        /// <param name="str">The layer name.</param>
+        /// <param name="layerName">The layer name.</param>
         /// <param name="otherSource"></param>
         /// <returns>The list of config objects.</returns>
-        public static async Task<List<ConfigObject>> GetConfigObjectListSimpleForLayerAsync(string str, string otherSource = null)
+        public static async Task<List<ConfigObject>> GetConfigObjectListSimpleForLayerAsync(string layerName, string otherSource = null)
         {
             using (var context = string.IsNullOrEmpty(otherSource) ? new BdlContext() : await BdlContext.CreateTempContext(otherSource))
             {
-                return await context.ConfigObjects.Where(e => e.LayerName == str).ToListAsync();
+                return await context.ConfigObjects.Where(e => e.LayerName == layerName).ToListAsync();
             }
         }
         /// <summary>
@@ -139,7 +139,7 @@ namespace TelsaLor.Client.BusinessLayer.Business
             }
             using (var context = new BdlContext())
             {
-                var vo = await context.ConfigObjects.FirstOrDefaultAsync(t =>
+                var duplicate = await context.ConfigObjects.FirstOrDefaultAsync(t =>
                     t.LayerName == ob.LayerName
                     && t.Type == ob.Type
                     && t.Color == ob.Color
@@ -155,9 +155,9 @@ namespace TelsaLor.Client.BusinessLayer.Business
                     && t.Attribute2 == ob.Attribute2
                     && t.ConfigObjectId != ob.ConfigObjectId);
 
-                if (vo != null)
+                if (duplicate != null)
                 {
-                   throw new DuplicatedConfigurationException(vo.Name);
+                   throw new DuplicatedConfigurationException(duplicate.Name);
                 }
 
                 var descriptionsInLayer = await BllLayer.GetLayersConfigsAsync(ob.ConfigObjectId, ob.LayerName, ob.Type, ob.LineType, ob.Color, ob.BlockName, ob.Contents);

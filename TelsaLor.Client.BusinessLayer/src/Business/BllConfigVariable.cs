@@ -226,9 +226,9 @@ namespace TelsaLor.Client.BusinessLayer.Business
 		{
 			await BllConfigVariable.GetVariables();
 
-			foreach (var configObject in collection)
+			foreach (var configVariable in collection)
 			{
-				await BllConfigVariable.Save(configObject, context);
+				await BllConfigVariable.Save(configVariable, context);
 			}
 		}
 

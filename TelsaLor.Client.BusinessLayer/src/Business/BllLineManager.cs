@@ -12,9 +12,9 @@ namespace TelsaLor.Client.BusinessLayer.Business
       return Task.Run(() =>
       {
         File.Create(path).Close();
-        var deffileLoad = new string[] { "*ExampleLine, ExampleLine", "A,.5,0" };
-        File.WriteAllLines(path, deffileLoad);
-        return new LineTypesFile(deffileLoad, path);
+        var defaultLines = new string[] { "*ExampleLine, ExampleLine", "A,.5,0" };
+        File.WriteAllLines(path, defaultLines);
+        return new LineTypesFile(defaultLines, path);
       });
     }
 
