@@ -19,9 +19,9 @@ namespace TelsaLor.Client.BusinessLayer.Exceptions
             }
         }
 
-        public DeleteTelsaLorFileException(string extension)
+        public DeleteTelsaLorFileException(string fileName)
         {
-            _fileName = extension;
+            _fileName = fileName;
         }
     }
 }

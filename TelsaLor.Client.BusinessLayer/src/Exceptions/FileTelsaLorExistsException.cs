@@ -19,9 +19,9 @@ namespace TelsaLor.Client.BusinessLayer.Exceptions
             }
         }
 
-        public FileTelsaLorExistsException(string extension)
+        public FileTelsaLorExistsException(string fileName)
         {
-            _fileName = extension;
+            _fileName = fileName;
         }
     }
 }

@@ -75,7 +75,7 @@ namespace TelsaLor.Client.BusinessLayer.Interfaces
 
         void CreateDebugLayer(IEnumerable<DTOGenerateBudget> objects);
 
-        Dictionary<int, decimal> GetObjectQuantity(IEnumerable<DTOGenerateBudget> resul);
+        Dictionary<int, decimal> GetObjectQuantity(IEnumerable<DTOGenerateBudget> rows);
 
         event EventHandler ReloadedCADFile;
     }
