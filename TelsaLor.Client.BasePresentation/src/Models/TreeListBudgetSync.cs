@@ -431,7 +431,7 @@ namespace TelsaLor.Client.BasePresentation.Models
             }
 
             TreeListNode createdNode = null;
-            var tempConfigFamilies = BllConfigFamily.GetConfigFamilyWithParentsById(obParentNumberDisplay).Result;
+            var tempConfigFamilies = BllConfigFamily.GetConfigFamilyWithParentsByNumberDisplay(obParentNumberDisplay).Result;
             for (int i = 0; i < tempConfigFamilies.Count; i++)
             {
                 createdNode = CreateParent(tempConfigFamilies[i], i == 0, createdNode);

@@ -39,7 +39,7 @@ namespace TelsaLor.Client.BusinessLayer.Business
       }
     }
 
-    public static async Task<List<ConfigFamily>> GetConfigFamilyWithParentsById(string numberDisplay)
+    public static async Task<List<ConfigFamily>> GetConfigFamilyWithParentsByNumberDisplay(string numberDisplay)
     {
       string[] parents = GetConfigFamilyParentsNumbers(numberDisplay);
       using (BdlContext context = new BdlContext())
