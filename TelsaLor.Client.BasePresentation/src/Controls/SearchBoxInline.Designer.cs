@@ -66,7 +66,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
             this.btnSearch.Size = new System.Drawing.Size(20, 20);
             this.btnSearch.TabIndex = 2;
             this.btnSearch.TabStop = false;
-            this.btnSearch.Click += new System.EventHandler(this.btn_Click);
+            this.btnSearch.Click += new System.EventHandler(this.btnSearch_Click);
             // 
             // txtLabel
             // 
@@ -78,7 +78,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
             this.txtLabel.Properties.Appearance.Options.UseFont = true;
             this.txtLabel.Size = new System.Drawing.Size(182, 20);
             this.txtLabel.TabIndex = 0;
-            this.txtLabel.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBox1_KeyDown);
+            this.txtLabel.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtLabel_KeyDown);
             // 
             // SearchBoxInline
             // 

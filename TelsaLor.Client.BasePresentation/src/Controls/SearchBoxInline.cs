@@ -143,7 +143,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
 		/// F4 without Alt opens the list, Back or Delete clears the choice, and every other key is
 		/// suppressed so the text cannot be typed over.
 		/// </summary>
-		private void textBox1_KeyDown(object sender, KeyEventArgs e)
+		private void txtLabel_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.F4 && !e.Alt)
 			{
@@ -163,7 +163,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
             }
 		}
 
-        private void btn_Click(object sender, EventArgs e)
+        private void btnSearch_Click(object sender, EventArgs e)
 		{			
 			txtLabel.Focus();
 			CallWindows();
