@@ -38,7 +38,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
         /// </summary>
         private BaseForm _trackingWindow;
         private object _targetListValue;
-        private bool _isSecondaryContent;
+        private bool _isSecondarySelector;
         
         public delegate void ContextChanged(object selectedObject);
         /// <summary>
@@ -121,10 +121,10 @@ namespace TelsaLor.Client.BasePresentation.Controls
 
 		public bool IsSecondarySelector
 		{
-			get => _isSecondaryContent;
+			get => _isSecondarySelector;
             set
             {
-                _isSecondaryContent = value;
+                _isSecondarySelector = value;
                 EnableBySecondaryRules ();
             }
         }
