@@ -60,7 +60,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
         public static void ResetCachedViews()
         {
             foreach (SearchBoxInline sb in currentLists)
-                sb.ResetCahedList();
+                sb.ResetCachedList();
         }
 
         public ListWindowsEnum TargetListWindows { get; set; }
@@ -221,7 +221,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
 			}
 		}
 
-		private void ResetCahedList()
+		private void ResetCachedList()
 		{
 			if (_trackingWindow != null || _trackingWindow?.IsDisposed == false)
 			{
@@ -248,7 +248,7 @@ namespace TelsaLor.Client.BasePresentation.Controls
 			{
 				components?.Dispose();
 
-                ResetCahedList();
+                ResetCachedList();
             }
 
 

@@ -62,7 +62,7 @@ namespace TelsaLor.Client.BasePresentation.Models
             }
         }
 
-        private void SycnObject(TreeListNode syncNode, object ob, bool addedToBudget, int? currentIndex = null)
+        private void SyncObject(TreeListNode syncNode, object ob, bool addedToBudget, int? currentIndex = null)
         {
             if (!addedToBudget)
             {
@@ -409,7 +409,7 @@ namespace TelsaLor.Client.BasePresentation.Models
                     newIndex = index;
                 }
 
-                SycnObject(createdNode, ob, addedToBudget, newIndex);
+                SyncObject(createdNode, ob, addedToBudget, newIndex);
 
                 var newOb = ob as IAutoNumber;
                 while (_generateArray.ContainsKey(newOb.Number))
