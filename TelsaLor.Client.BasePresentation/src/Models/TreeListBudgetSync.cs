@@ -25,8 +25,8 @@ namespace TelsaLor.Client.BasePresentation.Models
         private readonly TreeList _treeList;
         private Budget _baseBudget;
         public Budget Budget => _baseBudget;
-        private readonly Dictionary<object, TreeListNode> _internalList = new Dictionary<object, TreeListNode>();
-        private readonly Dictionary<string, TreeListNode> _generateArray = new Dictionary<string, TreeListNode>();
+        private readonly Dictionary<object, TreeListNode> _nodesByObject = new Dictionary<object, TreeListNode>();
+        private readonly Dictionary<string, TreeListNode> _nodesByNumber = new Dictionary<string, TreeListNode>();
 
         #endregion
         #region Constructor
@@ -96,7 +96,7 @@ namespace TelsaLor.Client.BasePresentation.Models
 
             ApplySyncObject(syncNode, ob);
 
-            _internalList.Add(ob, syncNode);
+            _nodesByObject.Add(ob, syncNode);
         }
 
         #endregion
@@ -175,7 +175,7 @@ namespace TelsaLor.Client.BasePresentation.Models
                 _treeList.Nodes.SelectManyRecursive<BudgetCompArticle>(
                     (comArticle, node) =>
                         comArticle != null && comArticle.CompArticleCode == gen.CompArticleCode &&
-                        node.ParentNode == (_generateArray.ContainsKey(gen.ConfigFamilyNumber) ? _generateArray[gen.ConfigFamilyNumber] : null)).ToList();
+                        node.ParentNode == (_nodesByNumber.ContainsKey(gen.ConfigFamilyNumber) ? _nodesByNumber[gen.ConfigFamilyNumber] : null)).ToList();
 
             foreach (var item in existsItem)
             {
@@ -233,7 +233,7 @@ namespace TelsaLor.Client.BasePresentation.Models
             _treeList.BeginUpdate();
 
             //Clean Memory
-            foreach (var k in _internalList.Keys)
+            foreach (var k in _nodesByObject.Keys)
             {
                 var notify = k as INotifyPropertyChanged;
                 if (notify != null)
@@ -243,8 +243,8 @@ namespace TelsaLor.Client.BasePresentation.Models
             }
 
             _treeList.ClearNodes();
-            _generateArray.Clear();
-            _internalList.Clear();
+            _nodesByNumber.Clear();
+            _nodesByObject.Clear();
             _baseBudget = baseBudget;
 
             //Binding
@@ -281,7 +281,7 @@ namespace TelsaLor.Client.BasePresentation.Models
             try
             {
 
-                _generateArray.Clear();
+                _nodesByNumber.Clear();
 
                 _generation = _generation.OrderBy(t => t.CompArticleName).ToArray();
 
@@ -301,7 +301,7 @@ namespace TelsaLor.Client.BasePresentation.Models
                 foreach (var node in _treeList.Nodes.SelectManyRecursive<IChild>(t => t != null))
                 {
                     var ac = node.Tag as IChild;
-                    _generateArray.Add(ac.Number, node);
+                    _nodesByNumber.Add(ac.Number, node);
                 }
 
 
@@ -412,11 +412,11 @@ namespace TelsaLor.Client.BasePresentation.Models
                 SyncObject(createdNode, ob, addedToBudget, newIndex);
 
                 var newOb = ob as IAutoNumber;
-                while (_generateArray.ContainsKey(newOb.Number))
+                while (_nodesByNumber.ContainsKey(newOb.Number))
                 {
                     newOb.Index++;
                 }
-                _generateArray.Add(newOb.Number, createdNode);
+                _nodesByNumber.Add(newOb.Number, createdNode);
             }
 
 
@@ -425,9 +425,9 @@ namespace TelsaLor.Client.BasePresentation.Models
 
         internal TreeListNode CreateParent(string obParentNumber, string obParentNumberDisplay)
         {
-            if (_generateArray.ContainsKey(obParentNumber))
+            if (_nodesByNumber.ContainsKey(obParentNumber))
             {
-                return _generateArray[obParentNumber];
+                return _nodesByNumber[obParentNumber];
             }
 
             TreeListNode createdNode = null;
@@ -441,9 +441,9 @@ namespace TelsaLor.Client.BasePresentation.Models
 
         internal TreeListNode CreateParent(ConfigFamily ob, bool firstLevel = false, TreeListNode parent = null)
         {
-            if (_generateArray.ContainsKey(ob.Number))
+            if (_nodesByNumber.ContainsKey(ob.Number))
             {
-                return _generateArray[ob.Number];
+                return _nodesByNumber[ob.Number];
             }
 
             var convertedOb = ob.ToBudgetFamily();
@@ -466,10 +466,10 @@ namespace TelsaLor.Client.BasePresentation.Models
 
             var notify = node.Tag as INotifyPropertyChanged;
             if (notify != null) notify.PropertyChanged -= obAsNotify_PropertyChanged;
-            if (node.Tag != null) _internalList.Remove(node.Tag);
+            if (node.Tag != null) _nodesByObject.Remove(node.Tag);
 
             var indexedNode = node.Tag as IAutoNumber;
-            if (indexedNode != null) _generateArray.Remove(indexedNode.Number);
+            if (indexedNode != null) _nodesByNumber.Remove(indexedNode.Number);
 
             var parent = node.ParentNode;
             _treeList.Nodes.Remove(node);
@@ -486,9 +486,9 @@ namespace TelsaLor.Client.BasePresentation.Models
         {
             Threads.RunProtected(() =>
             {
-                if (sender != null && _internalList[sender] != null && _internalList[sender].TreeList != null)
+                if (sender != null && _nodesByObject[sender] != null && _nodesByObject[sender].TreeList != null)
                 {
-                    _internalList[sender][e.PropertyName] = sender.GetType().GetProperty(e.PropertyName)?.GetValue(sender);
+                    _nodesByObject[sender][e.PropertyName] = sender.GetType().GetProperty(e.PropertyName)?.GetValue(sender);
                 }
             }, null, null);
         }
