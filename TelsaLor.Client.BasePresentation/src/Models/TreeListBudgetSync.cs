@@ -184,22 +184,22 @@ namespace TelsaLor.Client.BasePresentation.Models
 
             if(existsItem.Count == 0)
             {
-                var nItem = CreateParent(gen.ConfigFamilyNumber, gen.ConfigFamilyNumberDisplay);
-                Add(gen.ToBudgetCompArticle(nItem.Tag as BudgetFamily), false, nItem);
+                var parentNode = CreateParent(gen.ConfigFamilyNumber, gen.ConfigFamilyNumberDisplay);
+                Add(gen.ToBudgetCompArticle(parentNode.Tag as BudgetFamily), false, parentNode);
             }
         }
 
         private void UpdateNodeWithNewValues(TreeListNode item, decimal automaticQuantity, decimal newPrice)
         {
-            var cItem = GetNodeObject<BudgetCompArticle>(item);
-            cItem.QuantityAutomatic = cItem.QuantityAutomatic + automaticQuantity;
-            cItem.Price = newPrice;
+            var compArticle = GetNodeObject<BudgetCompArticle>(item);
+            compArticle.QuantityAutomatic = compArticle.QuantityAutomatic + automaticQuantity;
+            compArticle.Price = newPrice;
         }
 
         private int GetAvailableIndex(TreeListNodes nodes, TreeListNode newNode)
         {
             var currentNodes =
-                nodes.Where(testc => testc != newNode).Select(t => t.Tag).OfType<IAutoNumber>()
+                nodes.Where(node => node != newNode).Select(t => t.Tag).OfType<IAutoNumber>()
                     .OrderBy(t => t.Index);
 
             int i = 0;
@@ -265,13 +265,13 @@ namespace TelsaLor.Client.BasePresentation.Models
             _treeList.EndUpdate();
         }
 
-        internal void UpdateBudget(IEnumerable<DTOGenerateBudget> _generation)
+        internal void UpdateBudget(IEnumerable<DTOGenerateBudget> generation)
         {
             if (_treeList.InvokeRequired)
             {
                 _treeList.Invoke(new Action(() =>
                 {
-                    UpdateBudget(_generation);
+                    UpdateBudget(generation);
                 }));
                 return;
             }
@@ -283,7 +283,7 @@ namespace TelsaLor.Client.BasePresentation.Models
 
                 _nodesByNumber.Clear();
 
-                _generation = _generation.OrderBy(t => t.CompArticleName).ToArray();
+                generation = generation.OrderBy(t => t.CompArticleName).ToArray();
 
                 //Clean Not manual Quantity nodes or Set automatic to 0 quantity
                 var cleaned = CleanNotManualNodes(_treeList.Nodes);
@@ -300,13 +300,13 @@ namespace TelsaLor.Client.BasePresentation.Models
 
                 foreach (var node in _treeList.Nodes.SelectManyRecursive<IChild>(t => t != null))
                 {
-                    var ac = node.Tag as IChild;
-                    _nodesByNumber.Add(ac.Number, node);
+                    var child = node.Tag as IChild;
+                    _nodesByNumber.Add(child.Number, node);
                 }
 
 
                 //Appending or Updating Values
-                foreach (var item in _generation)
+                foreach (var item in generation)
                 {
                     AddOrUpdate(item);
                 }
@@ -370,13 +370,13 @@ namespace TelsaLor.Client.BasePresentation.Models
             }
         }
 
-        internal void ChangeDescription(TreeListNode treeListNode, string p)
+        internal void ChangeDescription(TreeListNode treeListNode, string description)
         {
-            var childP = treeListNode.Tag as BudgetFamily;
-            if (childP != null)
+            var family = treeListNode.Tag as BudgetFamily;
+            if (family != null)
             {
-                childP.Description = p; // Updates field
-                treeListNode["Description"] = p; // Updates Node
+                family.Description = description; // Updates field
+                treeListNode["Description"] = description; // Updates Node
             }
         }
 
@@ -388,12 +388,12 @@ namespace TelsaLor.Client.BasePresentation.Models
             if (ob != null)
             {
                 int? newIndex = index;
-                var ac = ob as BudgetFamily;
+                var family = ob as BudgetFamily;
                 if (index == null)
                 {
-                    if (ac != null && ac.Index != 0)
+                    if (family != null && family.Index != 0)
                     {
-                        newIndex = StringHelper.GetIndexFromNumber(ac.NumberDisplay);
+                        newIndex = StringHelper.GetIndexFromNumber(family.NumberDisplay);
                     }
                     else if (parentNode == null)
                     {
@@ -431,10 +431,10 @@ namespace TelsaLor.Client.BasePresentation.Models
             }
 
             TreeListNode createdNode = null;
-            var tempConfigFamilies = BllConfigFamily.GetConfigFamilyWithParentsByNumberDisplay(obParentNumberDisplay).Result;
-            for (int i = 0; i < tempConfigFamilies.Count; i++)
+            var configFamilies = BllConfigFamily.GetConfigFamilyWithParentsByNumberDisplay(obParentNumberDisplay).Result;
+            for (int i = 0; i < configFamilies.Count; i++)
             {
-                createdNode = CreateParent(tempConfigFamilies[i], i == 0, createdNode);
+                createdNode = CreateParent(configFamilies[i], i == 0, createdNode);
             }
             return createdNode;
         }
@@ -461,8 +461,8 @@ namespace TelsaLor.Client.BasePresentation.Models
                 }));
                 return;
             }
-            var tempNode = node.Tag as IChild;
-            if (tempNode != null) _baseBudget.RemoveChild(tempNode);
+            var child = node.Tag as IChild;
+            if (child != null) _baseBudget.RemoveChild(child);
 
             var notify = node.Tag as INotifyPropertyChanged;
             if (notify != null) notify.PropertyChanged -= obAsNotify_PropertyChanged;
