@@ -33,7 +33,7 @@ namespace TelsaLor.Client.BasePresentation.Models
         public TreeListBudgetSync(TreeList treeList)
         {
             _treeList = treeList;
-            _treeList.CellValueChanged += treeListView_CellValueChanged;
+            _treeList.CellValueChanged += treeList_CellValueChanged;
         }
         #endregion
 
@@ -493,7 +493,7 @@ namespace TelsaLor.Client.BasePresentation.Models
             }, null, null);
         }
 
-        private void treeListView_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        private void treeList_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
             ApplyNewValue(e.Node, e.Column, e.Value);
         }
