@@ -104,7 +104,7 @@ namespace TelsaLor.Client.BasePresentation.Model
             };
         }
 
-        public static SaveFileDialog LinSaveFileDialog(string ExportFileName)
+        public static SaveFileDialog LinSaveFileDialog(string exportFileName)
         {
             // This uses the raw last directory rather than GetLastPath, so unlike the other
             // dialogs it can start in the demo folder.
@@ -112,19 +112,19 @@ namespace TelsaLor.Client.BasePresentation.Model
             {
                 InitialDirectory = ServiceBusiness.GetLastDirectory(),
                 Filter = "Lin (*.lin)|*.lin;",
-                FileName = $"{ExportFileName}.lin"
+                FileName = $"{exportFileName}.lin"
             };
         }
 
-        public static SaveFileDialog ExcelSaveFileDialog(string ExportFileName)
+        public static SaveFileDialog ExcelSaveFileDialog(string exportFileName)
         {
-            // The suggested name gets the extension appended, so an ExportFileName of "Budget"
+            // The suggested name gets the extension appended, so an exportFileName of "Budget"
             // shows as "Budget.xlsx".
             return new SaveFileDialog
             {
                 InitialDirectory = GetLastPath(),
                 Filter = "Excel (*.xlsx)|*.xlsx;",
-                FileName = $"{ExportFileName}.xlsx"
+                FileName = $"{exportFileName}.xlsx"
             };
         }
 
