@@ -1,6 +1,7 @@
 /*
  * Keys edit forms; SearchBoxInline.TargetFormWindows picks one from WindowsInstance.Forms. Values
- * are explicit multiples of a thousand.
+ * are explicit multiples of a thousand, and each is also its window's WindowCode, stored with the
+ * window's saved position.
  */
 namespace TelsaLor.Client.BasePresentation.Enum
 {

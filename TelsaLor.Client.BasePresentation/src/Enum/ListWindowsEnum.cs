@@ -1,6 +1,7 @@
 /*
  * Keys list windows; SearchBoxInline.TargetListWindows picks one for WindowManager.GetListWindow.
- * Values are explicit multiples of ten.
+ * Values are explicit multiples of ten, and each is also its window's WindowCode, stored with the
+ * window's saved position.
  */
 namespace TelsaLor.Client.BasePresentation.Enum
 {

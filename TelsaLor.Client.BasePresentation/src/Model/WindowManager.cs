@@ -48,18 +48,18 @@ namespace TelsaLor.Client.BasePresentation.Model
         {
             return key switch
             {
-                ListWindowsEnum.BudgetsAll => new FormListBudgets { WindowCode = 10},
-                ListWindowsEnum.ConfigComponents => new FormListConfigComponents { WindowCode = 20},
-                ListWindowsEnum.ConfigChapters => new FormListConfigChapters { WindowCode = 30},
-                ListWindowsEnum.ConfigVariables => new FormListVariables { WindowCode = 40},
-                ListWindowsEnum.CompArticles => new FormListCompArticles { WindowCode = 50},
+                ListWindowsEnum.BudgetsAll => new FormListBudgets { WindowCode = (int)key},
+                ListWindowsEnum.ConfigComponents => new FormListConfigComponents { WindowCode = (int)key},
+                ListWindowsEnum.ConfigChapters => new FormListConfigChapters { WindowCode = (int)key},
+                ListWindowsEnum.ConfigVariables => new FormListVariables { WindowCode = (int)key},
+                ListWindowsEnum.CompArticles => new FormListCompArticles { WindowCode = (int)key},
                 ListWindowsEnum.CompArticleFamilies => new FormListCompArticleFamilies(
-                    FamilyModeDisplayEnum.All) { WindowCode = 60},
+                    FamilyModeDisplayEnum.All) { WindowCode = (int)key},
                 ListWindowsEnum.CompArticleParentFamilies => new FormListCompArticleFamilies(
-                    FamilyModeDisplayEnum.Parents) { WindowCode = 70},
+                    FamilyModeDisplayEnum.Parents) { WindowCode = (int)key},
                 ListWindowsEnum.CompArticleSubFamilies => new FormListCompArticleFamilies(
-                    FamilyModeDisplayEnum.SubFamilies) { WindowCode = 80},
-                ListWindowsEnum.LinesManager => new FormLineManager { WindowCode = 90},
+                    FamilyModeDisplayEnum.SubFamilies) { WindowCode = (int)key},
+                ListWindowsEnum.LinesManager => new FormLineManager { WindowCode = (int)key},
                 _ => null
             };
         }
@@ -68,15 +68,15 @@ namespace TelsaLor.Client.BasePresentation.Model
         {
             return key switch
             {
-                FormWindowsEnum.Budget => new FormBudget { WindowCode = 1000},
-                FormWindowsEnum.BudgetGenerator => new FormBugetGenerator { WindowCode = 2000},
-                FormWindowsEnum.CompArticle => new FormCompArticle { WindowCode = 4000},
-                FormWindowsEnum.CompArticleFamily => new FormCompArticleFamily(FormFamilyDisplayEnum.Family) { WindowCode = 5000},
+                FormWindowsEnum.Budget => new FormBudget { WindowCode = (int)key},
+                FormWindowsEnum.BudgetGenerator => new FormBugetGenerator { WindowCode = (int)key},
+                FormWindowsEnum.CompArticle => new FormCompArticle { WindowCode = (int)key},
+                FormWindowsEnum.CompArticleFamily => new FormCompArticleFamily(FormFamilyDisplayEnum.Family) { WindowCode = (int)key},
                 FormWindowsEnum.CompArticleSubFamily => new FormCompArticleFamily(FormFamilyDisplayEnum.SubFamily)
-                { WindowCode = 6000},
-                FormWindowsEnum.ConfigChapter => new FormConfigChapter { WindowCode = 7000},
-                FormWindowsEnum.ConfigVariable => new FormConfigVariable { WindowCode = 8000},
-                FormWindowsEnum.CloneLayer => new FormCloneLayer { WindowCode = 10000},
+                { WindowCode = (int)key},
+                FormWindowsEnum.ConfigChapter => new FormConfigChapter { WindowCode = (int)key},
+                FormWindowsEnum.ConfigVariable => new FormConfigVariable { WindowCode = (int)key},
+                FormWindowsEnum.CloneLayer => new FormCloneLayer { WindowCode = (int)key},
                 _ => null
             };
         }
