@@ -205,8 +205,8 @@ namespace TelsaLor.Client.BasePresentation.Controls
 				prop?.SetValue(form, TargetListValue);
 			}
 
-			if (form is BaseEditForm sf)
-				sf.ShowAndLoadNew();
+			if (form is BaseEditForm editForm)
+				editForm.ShowAndLoadNew();
 			else
 				form.Show();
 		}

@@ -171,18 +171,18 @@ namespace TelsaLor.Client.BasePresentation.Models
 
         private void AddOrUpdate(DTOGenerateBudget gen)
         {
-            var existsItem =
+            var existingNodes =
                 _treeList.Nodes.SelectManyRecursive<BudgetCompArticle>(
                     (comArticle, node) =>
                         comArticle != null && comArticle.CompArticleCode == gen.CompArticleCode &&
                         node.ParentNode == (_nodesByNumber.ContainsKey(gen.ConfigFamilyNumber) ? _nodesByNumber[gen.ConfigFamilyNumber] : null)).ToList();
 
-            foreach (var item in existsItem)
+            foreach (var item in existingNodes)
             {
                 UpdateNodeWithNewValues(item, gen.QuantityAutomatic ?? 0, gen.Price ?? 0);
             }
 
-            if(existsItem.Count == 0)
+            if(existingNodes.Count == 0)
             {
                 var parentNode = CreateParent(gen.ConfigFamilyNumber, gen.ConfigFamilyNumberDisplay);
                 Add(gen.ToBudgetCompArticle(parentNode.Tag as BudgetFamily), false, parentNode);
@@ -411,12 +411,12 @@ namespace TelsaLor.Client.BasePresentation.Models
 
                 SyncObject(createdNode, ob, addedToBudget, newIndex);
 
-                var newOb = ob as IAutoNumber;
-                while (_nodesByNumber.ContainsKey(newOb.Number))
+                var autoNumber = ob as IAutoNumber;
+                while (_nodesByNumber.ContainsKey(autoNumber.Number))
                 {
-                    newOb.Index++;
+                    autoNumber.Index++;
                 }
-                _nodesByNumber.Add(newOb.Number, createdNode);
+                _nodesByNumber.Add(autoNumber.Number, createdNode);
             }
 
 
@@ -468,8 +468,8 @@ namespace TelsaLor.Client.BasePresentation.Models
             if (notify != null) notify.PropertyChanged -= obAsNotify_PropertyChanged;
             if (node.Tag != null) _nodesByObject.Remove(node.Tag);
 
-            var indexedNode = node.Tag as IAutoNumber;
-            if (indexedNode != null) _nodesByNumber.Remove(indexedNode.Number);
+            var autoNumber = node.Tag as IAutoNumber;
+            if (autoNumber != null) _nodesByNumber.Remove(autoNumber.Number);
 
             var parent = node.ParentNode;
             _treeList.Nodes.Remove(node);
