@@ -148,8 +148,8 @@ namespace TelsaLor.Client.BasePresentation.View
         protected DialogResult ShowMessage(string text, MessageBoxIcon icon = MessageBoxIcon.Asterisk)
             => ShowMessageStatic(this, text, icon == MessageBoxIcon.Hand ? Resources.Error : Resources.Warning);
 
-        protected DialogResult ShowMessage(string message, string title, MessageBoxButtons yesNo = MessageBoxButtons.OK)
-            => ShowMessageStatic(this, message, title, yesNo);
+        protected DialogResult ShowMessage(string message, string title, MessageBoxButtons buttons = MessageBoxButtons.OK)
+            => ShowMessageStatic(this, message, title, buttons);
         #endregion
 
         #region Toolbar
@@ -196,9 +196,9 @@ namespace TelsaLor.Client.BasePresentation.View
         #endregion
 
         #region Temp Show
-        public void SetSelectionTarget(SearchBoxInline SearchBoxInline, bool closeOnSelection = false)
+        public void SetSelectionTarget(SearchBoxInline searchBoxInline, bool closeOnSelection = false)
         {
-            _returnSearchBoxInline = SearchBoxInline;
+            _returnSearchBoxInline = searchBoxInline;
             _closeOnSelection = closeOnSelection;
         }
 
@@ -222,7 +222,7 @@ namespace TelsaLor.Client.BasePresentation.View
             var padY = returnSearchBoxInline.Height;
 
             var minHeightForShowBelow = 90;
-            var padShowyTop = 30;
+            var padShowOnTop = 30;
 
             MinimumSize = new Size(formWidth, formHeight);
             FormBorderStyle = FormBorderStyle.None;
@@ -237,7 +237,7 @@ namespace TelsaLor.Client.BasePresentation.View
             StartPosition = FormStartPosition.Manual;
             if (container != null &&
                 absoluteLocation.Y + Height >= container.ClientSize.Height - minHeightForShowBelow)
-                Location = new Point(absoluteLocation.X + padX, absoluteLocation.Y + padY - padShowyTop - Height);
+                Location = new Point(absoluteLocation.X + padX, absoluteLocation.Y + padY - padShowOnTop - Height);
             else
                 Location = new Point(absoluteLocation.X + padX, absoluteLocation.Y);
 
@@ -352,16 +352,16 @@ namespace TelsaLor.Client.BasePresentation.View
             SearchBoxInline.ResetCachedViews();
         }
 
-        public static DialogResult ShowMessageStatic(IWin32Window owner, string message, string title = null, MessageBoxButtons yesNo = MessageBoxButtons.OK, MessageBoxIcon? icon = null)
+        public static DialogResult ShowMessageStatic(IWin32Window owner, string message, string title = null, MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxIcon? icon = null)
         {
             if (owner is BaseForm baseForm && baseForm.InvokeRequired)
                 return (DialogResult)baseForm.Invoke(new Func<DialogResult>(() =>
                 {
-                    return ShowMessageStatic(owner, message, title, yesNo, icon);
+                    return ShowMessageStatic(owner, message, title, buttons, icon);
                 }));
             return icon == null ?
-                MessageBox.Show(owner, message, title, yesNo) :
-                     MessageBox.Show(owner, message, title, yesNo, icon.Value);
+                MessageBox.Show(owner, message, title, buttons) :
+                     MessageBox.Show(owner, message, title, buttons, icon.Value);
         }
     }
 
@@ -505,10 +505,10 @@ namespace TelsaLor.Client.BasePresentation.View
                 tsbNew.Enabled = enable;
         }
 
-        private bool DiscardChanges(bool isObject = true)
+        private bool DiscardChanges(bool isClosing = true)
             => ShowMessage(
 
-                isObject ?
+                isClosing ?
                 Resources.DiscardChanges :
                 Resources.DiscardChangesObject,
 
@@ -618,13 +618,13 @@ namespace TelsaLor.Client.BasePresentation.View
             FormAsForm.LoadObjectToView(_dataSource);
             if (FormAsControlControlChanceForceLoading != null)
             {
-                var cc = FormAsControlControlChanceForceLoading.GetKeyControl();
+                var keyControl = FormAsControlControlChanceForceLoading.GetKeyControl();
 
-                if (cc != null)
+                if (keyControl != null)
                 {
-                    cc.Focus();
-                    (cc as TextEdit)?.SelectAll();
-                    (cc as TextBox)?.SelectAll();
+                    keyControl.Focus();
+                    (keyControl as TextEdit)?.SelectAll();
+                    (keyControl as TextBox)?.SelectAll();
                 }
             }
 
