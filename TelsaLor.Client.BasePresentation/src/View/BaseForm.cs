@@ -111,7 +111,7 @@ namespace TelsaLor.Client.BasePresentation.View
             _saveWindowPositionTimer.Stop();
             _saveWindowPositionTimer.Start();
         }
-        private void IsTempCloseChanged()
+        private void ReturnFromTempDialog()
         {
             _returnSearchBoxInline?.ParentBaseForm?.Show(_returnSearchBoxInline);
             Hide();
@@ -247,7 +247,7 @@ namespace TelsaLor.Client.BasePresentation.View
                 {
                     if (!IsDisposed)
                     {
-                        IsTempCloseChanged();
+                        ReturnFromTempDialog();
                     }
                 };
 
@@ -309,7 +309,7 @@ namespace TelsaLor.Client.BasePresentation.View
                 _returnSearchBoxInline = null;
             }
             if (_isTemp)
-                IsTempCloseChanged();
+                ReturnFromTempDialog();
             if(_closeOnSelection)
                 Close();
         }
@@ -412,7 +412,7 @@ namespace TelsaLor.Client.BasePresentation.View
 
         internal IFormKeyControlChanceForceLoading<T> FormAsChangeDataSource => this as IFormKeyControlChanceForceLoading<T>;
 
-        internal IFormKeyControlChanceForceLoading FormAsControlControlChanceForceLoading => this as IFormKeyControlChanceForceLoading;
+        internal IFormKeyControlChanceForceLoading FormAsKeyControlChanceForceLoading => this as IFormKeyControlChanceForceLoading;
 
 
         private bool _hasChanges;
@@ -616,9 +616,9 @@ namespace TelsaLor.Client.BasePresentation.View
             _dxError.ClearErrors();
             DataSource = ob;
             FormAsForm.LoadObjectToView(_dataSource);
-            if (FormAsControlControlChanceForceLoading != null)
+            if (FormAsKeyControlChanceForceLoading != null)
             {
-                var keyControl = FormAsControlControlChanceForceLoading.GetKeyControl();
+                var keyControl = FormAsKeyControlChanceForceLoading.GetKeyControl();
 
                 if (keyControl != null)
                 {
