@@ -84,7 +84,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
 
         #region <<Controls Events>>
 
-        private void txtSourceName_TextChanged_1(object sender, EventArgs e)
+        private void txtSourceName_TextChanged(object sender, EventArgs e)
         {
             LayerSource = txtSourceName.Text;
             // The rows of the previous source have no meaning in the new one.
@@ -137,17 +137,17 @@ namespace TelsaLor.Client.BasePresentation.View.Form
 
         private void tlComponentOrigin_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            var result = sender as DevExpress.XtraTreeList.TreeList;
+            var treeList = sender as DevExpress.XtraTreeList.TreeList;
             if (Loading) return;
-            var node = result.CalcHitInfo(new System.Drawing.Point(e.X, e.Y));
+            var hitInfo = treeList.CalcHitInfo(new System.Drawing.Point(e.X, e.Y));
 
-            if (node.Node != null)
+            if (hitInfo.Node != null)
             {
-                AddConfigToDest(node.Node.Tag as ConfigObject  );
+                AddConfigToDest(hitInfo.Node.Tag as ConfigObject  );
             }
         }
 
-        private void tlLayers_GetStateImage(object sender, DevExpress.XtraTreeList.GetStateImageEventArgs e)
+        private void tlComponents_GetStateImage(object sender, DevExpress.XtraTreeList.GetStateImageEventArgs e)
         {
             if (e.Node.Tag is AutoCadLayer)
             {
@@ -180,7 +180,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
             }
         }
 
-        private void comboBoxEdit1_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
+        private void txtSourceName_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
             var fileName = FileDialogs.UseOpenDialogGetFileName(this,
                 FileDialogs.TelsaLorFilesDirectoryEnum.LastDirectory);
@@ -396,7 +396,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
             tlComponentOrigin.RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] {
             reiCheckboxImage});
             tlComponentOrigin.StateImageList = tvImageCollection;
-            tlComponentOrigin.GetStateImage += new DevExpress.XtraTreeList.GetStateImageEventHandler(tlLayers_GetStateImage);
+            tlComponentOrigin.GetStateImage += new DevExpress.XtraTreeList.GetStateImageEventHandler(tlComponents_GetStateImage);
             tlComponentOrigin.MouseDoubleClick += new MouseEventHandler(tlComponentOrigin_MouseDoubleClick);
             // 
             // tlOrigName
@@ -454,7 +454,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
             tlComponentDest.RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] {
             repositoryItemCheckEdit1});
             tlComponentDest.StateImageList = tvImageCollection;
-            tlComponentDest.GetStateImage += new DevExpress.XtraTreeList.GetStateImageEventHandler(tlLayers_GetStateImage);
+            tlComponentDest.GetStateImage += new DevExpress.XtraTreeList.GetStateImageEventHandler(tlComponents_GetStateImage);
             // 
             // tlDestName
             // 
@@ -505,8 +505,8 @@ namespace TelsaLor.Client.BasePresentation.View.Form
             txtSourceName.Name = "txtSourceName";
             txtSourceName.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton()});
-            txtSourceName.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(comboBoxEdit1_ButtonClick);
-            txtSourceName.TextChanged += new EventHandler(txtSourceName_TextChanged_1);
+            txtSourceName.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(txtSourceName_ButtonClick);
+            txtSourceName.TextChanged += new EventHandler(txtSourceName_TextChanged);
             // 
             // spContainer
             // 
