@@ -518,9 +518,9 @@ namespace TelsaLor.Client.BasePresentation.View.Form
                 var node = this.tvListBudget.FocusedNode;
                 if (node.Tag is BudgetFamily)
                 {
-                    BudgetFamily fNode = node.Tag as BudgetFamily;
+                    BudgetFamily budgetFamily = node.Tag as BudgetFamily;
 
-                    switch (fNode.BudgetChildType)
+                    switch (budgetFamily.BudgetChildType)
                     {
                         case BudgetChildTypeEnum.NotDefined:
                         {
@@ -566,9 +566,9 @@ namespace TelsaLor.Client.BasePresentation.View.Form
                 this.tvListBudget.CloseEditor();
                 this.tvListBudget.EndCurrentEdit();
 
-                var biu = WindowsInstance.Forms[FormWindowsEnum.BudgetGenerator] as IFormNewWithParams;
+                var generator = WindowsInstance.Forms[FormWindowsEnum.BudgetGenerator] as IFormNewWithParams;
 
-                biu?.ShowAndLoadNew(this._treeListSync);
+                generator?.ShowAndLoadNew(this._treeListSync);
                 this.RefreshToolBar();
             });
 
