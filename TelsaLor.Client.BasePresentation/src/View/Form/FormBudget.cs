@@ -421,8 +421,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
             var txtNumber = sender as TextEdit;
             if (txtNumber != null && this.tvListBudget.Selection.Count == 1)
             {
-                int? i = (this.tvListBudget.Selection[0].Tag as IAutoNumber).Index;
-                txtNumber.Text = i.ToString();
+                txtNumber.Text = (this.tvListBudget.Selection[0].Tag as IAutoNumber).Index.ToString();
             }
         }
 
