@@ -17,6 +17,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
     using TelsaLor.Client.DataLayer.Interfaces;
     using TelsaLor.Client.DataLayer.Model;
     using TelsaLor.Client.Model;
+    using TelsaLor.Metadata.Const;
     using TelsaLor.Metadata.Enums;
     using TelsaLor.Metadata.Extensions;
     using TelsaLor.Metadata.Interfaces;
@@ -608,12 +609,12 @@ namespace TelsaLor.Client.BasePresentation.View.Form
 
         public void ApplyLengthRestrictions()
         {
-            this.txtBudgetName.Properties.MaxLength = 200;
+            this.txtBudgetName.Properties.MaxLength = PropertyConstSizes.NAME;
             this.txtBudgetAddress1.Properties.MaxLength = 200;
-            this.txtBudgetCep.Properties.MaxLength = 10;
+            this.txtBudgetCep.Properties.MaxLength = PropertyConstSizes.CEP;
             this.txtBudgetCity.Properties.MaxLength = 100;
-            this.txtBudgetCountry.Properties.MaxLength = 50;
-            this.txtBudgetNumber.Properties.MaxLength = 10;
+            this.txtBudgetCountry.Properties.MaxLength = PropertyConstSizes.COUNTRY;
+            this.txtBudgetNumber.Properties.MaxLength = PropertyConstSizes.NUMBER;
             this.txtTotalBudget.Properties.ReadOnly = true;
         }
 
