@@ -91,7 +91,7 @@ namespace TelsaLor.Client.BasePresentation.View.Form
             _budgetSync = parameter?.FirstOrDefault() as TreeListBudgetSync;
             var budgetForm = BudgetForm();
             Generate();
-            ShowDialog((IWin32Window)budgetForm?.MdiParent ?? budgetForm);
+            ShowDialog(budgetForm?.MdiParent ?? budgetForm);
             // The next generation opens a new dialog (WindowManager makes one for a disposed window).
             Dispose();
         }
