@@ -99,10 +99,10 @@ namespace TelsaLor.Client.BasePresentation.View.List
             this.gViewVariables.OptionsView.ShowGroupPanel = false;
             this.gViewVariables.SortInfo.AddRange(new DevExpress.XtraGrid.Columns.GridColumnSortInfo[] {
             new DevExpress.XtraGrid.Columns.GridColumnSortInfo(this.gColumnName, DevExpress.Data.ColumnSortOrder.Ascending)});
-            this.gViewVariables.RowClick += new DevExpress.XtraGrid.Views.Grid.RowClickEventHandler(this.gViewClient_RowClick);
+            this.gViewVariables.RowClick += new DevExpress.XtraGrid.Views.Grid.RowClickEventHandler(this.gViewVariables_RowClick);
             this.gViewVariables.KeyDown += new System.Windows.Forms.KeyEventHandler(this.gViewVariables_KeyDown);
             this.gViewVariables.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.gViewVariables_MouseWheel);
-            this.gViewVariables.DoubleClick += new System.EventHandler(this.gViewClient_DoubleClick);
+            this.gViewVariables.DoubleClick += new System.EventHandler(this.gViewVariables_DoubleClick);
             // 
             // gColumnName
             // 

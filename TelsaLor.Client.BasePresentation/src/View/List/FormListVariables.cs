@@ -103,7 +103,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
             }
         }
 
-        private void gViewClient_DoubleClick(object sender, EventArgs e)
+        private void gViewVariables_DoubleClick(object sender, EventArgs e)
         {
             if (IsInRow(sender, e) && !IsTemp)
             {
@@ -117,7 +117,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
                 Edit();
         }
 
-        private void gViewClient_RowClick(object sender, DevExpress.XtraGrid.Views.Grid.RowClickEventArgs e)
+        private void gViewVariables_RowClick(object sender, DevExpress.XtraGrid.Views.Grid.RowClickEventArgs e)
         {
             if (IsTemp)
             {
