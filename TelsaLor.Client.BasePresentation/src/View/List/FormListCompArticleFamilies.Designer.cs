@@ -51,7 +51,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.tListAllCompArticleFamily);
             this.Name = "FormListCompArticleFamilies";
-            this.Load += new System.EventHandler(this.FormCreateNewCompArticleFamily_Load);
+            this.Load += new System.EventHandler(this.FormListCompArticleFamilies_Load);
             this.Controls.SetChildIndex(this.tListAllCompArticleFamily, 0);
             ((System.ComponentModel.ISupportInitialize)(this.tListAllCompArticleFamily)).EndInit();
             this.ResumeLayout(false);

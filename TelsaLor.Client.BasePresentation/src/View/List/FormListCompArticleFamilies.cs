@@ -53,7 +53,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
         }
 
         #region Eventos
-        private void FormCreateNewCompArticleFamily_Load(object sender, EventArgs e)
+        private void FormListCompArticleFamilies_Load(object sender, EventArgs e)
         {
             LoadData();
             if (IsTemp)
