@@ -38,7 +38,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
 
         public FamilyModeDisplayEnum FamilyModeDisplay { get; }
 
-        private CompArticleFamily _tmpSelectedConfigFamily;
+        private CompArticleFamily _tmpSelectedCompArticleFamily;
 
         internal FormListCompArticleFamilies(FamilyModeDisplayEnum familyModeDisplay = FamilyModeDisplayEnum.All)
         {
@@ -133,7 +133,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
 
                     tListAllCompArticleFamily.EndUpdate();
                     ResetToolbar();
-                    SetFocusedNode(_tmpSelectedConfigFamily);
+                    SetFocusedNode(_tmpSelectedCompArticleFamily);
                 });
         }
 
@@ -281,8 +281,8 @@ namespace TelsaLor.Client.BasePresentation.View.List
 
         protected override void SetSelectedObjectTmp(object selectedObject)
         {
-            _tmpSelectedConfigFamily = selectedObject as CompArticleFamily;
-            SetFocusedNode(_tmpSelectedConfigFamily);
+            _tmpSelectedCompArticleFamily = selectedObject as CompArticleFamily;
+            SetFocusedNode(_tmpSelectedCompArticleFamily);
         }
 
         private class FindNodeOperation : TreeListOperation
