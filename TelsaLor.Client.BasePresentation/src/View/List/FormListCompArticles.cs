@@ -33,18 +33,18 @@ namespace TelsaLor.Client.BasePresentation.View.List
             #endregion
         }
 
-        private void SetTempSelect(CompArticle _tmpSelection)
+        private void SetTempSelect(CompArticle selection)
         {
             if (this.IsTemp)
             {
-                if (_tmpSelection != null && gControlCompArticle.DataSource != null)
+                if (selection != null && gControlCompArticle.DataSource != null)
                 {
                     if (!string.IsNullOrEmpty(gViewCompArticle.ActiveFilterString))
                         gViewCompArticle.ClearColumnsFilter();
 
-                    var _SelectedObject = (gControlCompArticle.DataSource as IEnumerable<CompArticle>).FirstOrDefault(t => t.Code == _tmpSelection.Code);
-                    if (_SelectedObject != null)
-                        gViewCompArticle.FocusedRowHandle = gViewCompArticle.FindRow(_SelectedObject);
+                    var selectedObject = (gControlCompArticle.DataSource as IEnumerable<CompArticle>).FirstOrDefault(t => t.Code == selection.Code);
+                    if (selectedObject != null)
+                        gViewCompArticle.FocusedRowHandle = gViewCompArticle.FindRow(selectedObject);
                 }
             }
         }

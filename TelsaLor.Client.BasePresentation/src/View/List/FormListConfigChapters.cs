@@ -25,18 +25,18 @@ namespace TelsaLor.Client.BasePresentation.View.List
             InitializeComponent();
         }
 
-        private void SetTempSelect(ConfigFamily _tmpSelection)
+        private void SetTempSelect(ConfigFamily selection)
         {
             if (this.IsTemp)
             {
-                if (_tmpSelection != null && gStructure.DataSource != null)
+                if (selection != null && gStructure.DataSource != null)
                 {
                     if (!string.IsNullOrEmpty(gvStructure.ActiveFilterString))
                         gvStructure.ClearColumnsFilter();
 
-                    var _SelectedObject = (gStructure.DataSource as IEnumerable<ConfigFamily>).FirstOrDefault(t => t.Number == _tmpSelection.Number);
-                    if (_SelectedObject != null)
-                        gvStructure.FocusedRowHandle = gvStructure.FindRow(_SelectedObject);
+                    var selectedObject = (gStructure.DataSource as IEnumerable<ConfigFamily>).FirstOrDefault(t => t.Number == selection.Number);
+                    if (selectedObject != null)
+                        gvStructure.FocusedRowHandle = gvStructure.FindRow(selectedObject);
                 }
             }
         }
