@@ -417,8 +417,8 @@ namespace TelsaLor.Client.BasePresentation.View.List
             var node = tlLayers.Nodes.Where(t => t[gcLayer].ToString() == layerName).FirstOrDefault();
             if (node != null)
             {
-                var visib = (bool?)node[tlIsVisible];
-                if (visib != true)
+                var isVisible = (bool?)node[tlIsVisible];
+                if (isVisible != true)
                 {
                     node[tlIsVisible] = true;
                     Threads.RunAsync(
@@ -642,11 +642,11 @@ namespace TelsaLor.Client.BasePresentation.View.List
             EndLoad();
         }
 
-        private void MoveSearchBox(SearchBoxInline sb, ButtonEdit s)
+        private void MoveSearchBox(SearchBoxInline sb, ButtonEdit editor)
         {
-            sb.Location = new Point(s.Location.X + 3,
-                                    s.Location.Y + s.Parent.Location.Y + s.Height + 3 + s.DisplayRectangle.Size.Height + (splitContainer2.Panel1.Height - splitContainer2.Panel1MinSize));
-            sb.Size = s.DisplayRectangle.Size;
+            sb.Location = new Point(editor.Location.X + 3,
+                                    editor.Location.Y + editor.Parent.Location.Y + editor.Height + 3 + editor.DisplayRectangle.Size.Height + (splitContainer2.Panel1.Height - splitContainer2.Panel1MinSize));
+            sb.Size = editor.DisplayRectangle.Size;
             if (sb == _searchControlTmpCompArticle)
                 sb.ObjectContext = gvConfig.GetObjectInSelection<ConfigObjectArticle>()?.CompArticle;
             else
@@ -667,28 +667,28 @@ namespace TelsaLor.Client.BasePresentation.View.List
 
         private readonly Dictionary<int, List<GridColumn>> _invalidRowColumns = new Dictionary<int, List<GridColumn>>();
 
-        private bool ValidateColumn(GridView gb, int rowHandle, GridColumn column)
+        private bool ValidateColumn(GridView view, int rowHandle, GridColumn column)
         {
-            if (gb.GetRowCellValue(rowHandle, column) == null)
+            if (view.GetRowCellValue(rowHandle, column) == null)
             {
-                List<GridColumn> doubtfulCol = null;
+                List<GridColumn> invalidColumns = null;
                 if (!_invalidRowColumns.ContainsKey(rowHandle))
                     _invalidRowColumns.Add(rowHandle, new List<GridColumn>());
-                doubtfulCol = _invalidRowColumns[rowHandle];
-                if (!doubtfulCol.Contains(column))
-                    doubtfulCol.Add(column);
+                invalidColumns = _invalidRowColumns[rowHandle];
+                if (!invalidColumns.Contains(column))
+                    invalidColumns.Add(column);
                 return false;
             }
             return true;
         }
 
-        private bool ValidateRow(GridView gb, int rowHandle)
+        private bool ValidateRow(GridView view, int rowHandle)
         {
-            var structureValid = ValidateColumn(gb, rowHandle, gcStructure);
-            var articleValid = ValidateColumn(gb, rowHandle, gcArticle);
+            var structureValid = ValidateColumn(view, rowHandle, gcStructure);
+            var articleValid = ValidateColumn(view, rowHandle, gcArticle);
             if (!(structureValid && articleValid))
             {
-                gb.SelectRow(rowHandle);
+                view.SelectRow(rowHandle);
             }
             return structureValid && articleValid;
         }
@@ -1184,9 +1184,9 @@ namespace TelsaLor.Client.BasePresentation.View.List
             SetButtonStateShow(tsbHideShow.Checked);
         }
 
-        private void SetButtonStateShow(bool v)
+        private void SetButtonStateShow(bool visible)
         {
-            if (v)
+            if (visible)
             {
                 tsbHideShow.Image = TelsaLor.Client.BasePresentation.Properties.Resources.Visible22;
                 tsbHideShow.ToolTipText = TelsaLor.Client.BasePresentation.Properties.Resources.btnShowHideToolTip_Visible;
@@ -1232,14 +1232,14 @@ namespace TelsaLor.Client.BasePresentation.View.List
 
         private void ShowSearchResult()
         {
-            ConfigObject temp = new ConfigObject();
-            WriteViewToObject(temp, false);
+            ConfigObject searchConfig = new ConfigObject();
+            WriteViewToObject(searchConfig, false);
             Threads.RunAsync(
-                () => ServiceBusiness.Instance.CADCountEntitiesWithConfigAsync(temp),
+                () => ServiceBusiness.Instance.CADCountEntitiesWithConfigAsync(searchConfig),
                 (a) =>
                 {
                     BeginLoad();
-                    switch (temp.Type)
+                    switch (searchConfig.Type)
                     {
                         case CadObjectTypeEnum.Line:
                         case CadObjectTypeEnum.Polyline:
@@ -1252,7 +1252,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
                             break;
                     }
 
-                    _CADExploreVC.HighlightEntitiesFromConfig(temp);
+                    _CADExploreVC.HighlightEntitiesFromConfig(searchConfig);
                     EndLoad();
                 });
         }
