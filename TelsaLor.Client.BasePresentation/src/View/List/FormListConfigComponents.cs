@@ -194,9 +194,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
                 ShowMessage(TelsaLor.Client.BasePresentation.Properties.Resources.MissingArticles, MessageBoxIcon.Information);
             }
 
-            result = rowResults;
-
-            return result;
+            return rowResults;
         }
 
         public void WriteViewToObject(ConfigObject ob)
