@@ -26,6 +26,7 @@ using TelsaLor.Client.DataLayer.Model;
 
 using TelsaLor.Client.Model;
 
+using TelsaLor.Metadata.Const;
 using TelsaLor.Metadata.Enums;
 using TelsaLor.Metadata.Helpers;
 
@@ -140,7 +141,7 @@ namespace TelsaLor.Client.BasePresentation.View.List
 
         public void ApplyLengthRestrictions()
         {
-            txtName.Properties.MaxLength = 200;
+            txtName.Properties.MaxLength = PropertyConstSizes.NAME;
             tbContents.Properties.MaxLength = 200;
             tbAdvanced1.Properties.MaxLength = 100;
             tbAttribute1.Properties.MaxLength = 100;
