@@ -212,9 +212,9 @@ namespace TelsaLor.Client.CAD
         }
 
         // Keyed by CadObjectId, the id of the generated object's configuration.
-        public Dictionary<int, decimal> GetObjectQuantity(IEnumerable<DTOGenerateBudget> resul)
+        public Dictionary<int, decimal> GetObjectQuantity(IEnumerable<DTOGenerateBudget> objects)
         {
-            return Configurations(resul).ToDictionary(p => p.Key, p => Quantity(p.Value));
+            return Configurations(objects).ToDictionary(p => p.Key, p => Quantity(p.Value));
         }
 
         internal static CadObjectTypeEnum? TypeOf(DxfEntity entity)
