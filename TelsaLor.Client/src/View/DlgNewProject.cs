@@ -28,8 +28,8 @@ namespace TelsaLor.Client.View
         public string SourceProject => _source.Text;
 
         public ConfigurationCopyEnum CopyParts => string.IsNullOrEmpty(SourceProject) ? ConfigurationCopyEnum.None :
-            (_articles.Checked ? ConfigurationCopyEnum.ArticlesFamilies : 0) | (_chapters.Checked ? ConfigurationCopyEnum.ConfigFam : 0) |
-            (_variables.Checked ? ConfigurationCopyEnum.Variables : 0) | (_configurations.Checked ? ConfigurationCopyEnum.Configuration : 0);
+            (_articles.Checked ? ConfigurationCopyEnum.ArticlesFamilies : ConfigurationCopyEnum.None) | (_chapters.Checked ? ConfigurationCopyEnum.ConfigFam : ConfigurationCopyEnum.None) |
+            (_variables.Checked ? ConfigurationCopyEnum.Variables : ConfigurationCopyEnum.None) | (_configurations.Checked ? ConfigurationCopyEnum.Configuration : ConfigurationCopyEnum.None);
 
         public bool RemoveInvalidComponents => _removeInvalid.Checked;
 
