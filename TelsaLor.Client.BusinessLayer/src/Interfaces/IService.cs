@@ -75,7 +75,7 @@ namespace TelsaLor.Client.BusinessLayer.Interfaces
 
         void CreateDebugLayer(IEnumerable<DTOGenerateBudget> objects);
 
-        Dictionary<int, decimal> GetObjectQuantity(IEnumerable<DTOGenerateBudget> rows);
+        Dictionary<int, decimal> GetObjectQuantity(IEnumerable<DTOGenerateBudget> objects);
 
         event EventHandler ReloadedCADFile;
     }
